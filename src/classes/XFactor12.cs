@@ -1,0 +1,431 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Linq;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows;
+
+namespace evrario.classes
+{
+    /// <summary>
+    /// Lighting section of the assessment: loads measurement places from the factor's XML and
+    /// renders them as a flow document with buttons that open tools, staff and regulation lists for
+    /// each reading.
+    /// </summary>
+    class XFactor12 : XFactor
+    {
+        /// <summary>
+        /// Places in document order; getXAML numbers the rows from this list, so the row number
+        /// matches the load order.
+        /// </summary>
+        public List<XMeasuringPlaceOsv> MeasuringPlaces;
+        /// <summary>
+        /// Lookup by the Id assigned in load; button tags carry only that Id, so both collections
+        /// must hold the same objects.
+        /// </summary>
+        Dictionary<int, XMeasuringPlaceOsv> AllMeasuringPlaces;
+
+        public string IsUltravioletLightPresent { get; set; }
+        public string IsNoNaturalLight { get; set; }
+
+
+        /// <summary>
+        /// Empty flag strings mean "not given"; getXAML then adds no underground-work note for that
+        /// flag.
+        /// </summary>
+        public XFactor12()
+        {
+            this.factor_id = 12;
+            this.Name = "LightEnvironment";
+            this.Caption = "Параметры световой среды";
+            IsUltravioletLightPresent = "";
+            IsNoNaturalLight = "";
+        }
+
+        /// <summary>
+        /// Rebuilds both collections on every call, so reloading does not duplicate places or leave
+        /// stale Ids behind.
+        /// </summary>
+        public override void load()
+        {
+            MeasuringPlaces = new List<XMeasuringPlaceOsv>();
+            AllMeasuringPlaces = new Dictionary<int, XMeasuringPlaceOsv>();
+            // Ids start at 1 and are shared by both place kinds, so they stay unique and
+            // Dictionary.Add cannot throw on a repeated key within one load.
+            int id = 0;
+            XElement elt_com = this.cur_tag;
+
+            this.load_gen_data(elt_com);
+
+            String elt_name = "";
+            foreach (XElement elt_info in elt_com.Elements())
+            {
+                elt_name = elt_info.Name.ToString();
+                switch (elt_name)
+                {
+                    case "MeasuringPlace":
+                        id++;
+                        XMeasuringPlaceOsv robject = new XMeasuringPlaceOsv();
+                        robject.load(elt_info);
+                        // Id is set after robject.load, so anything load writes into Id is
+                        // overwritten.
+                        robject.Id = id;
+                        MeasuringPlaces.Add(robject);
+                        AllMeasuringPlaces.Add(id, robject); 
+                        break;
+
+                    // Open-territory daytime work is stored as an ordinary place; its name and
+                    // conditions are fixed here after loading, so any Name or WorkingConditions in
+                    // the XML are replaced.
+                    case "OpenTerritoryDaytime":
+                        id++;
+                        XMeasuringPlaceOsv robject2 = new XMeasuringPlaceOsv();
+                        robject2.load(elt_info);
+                        robject2.Name = "Pабота на открытой территории в дневное время суток";
+                        robject2.WorkingConditions = "-";
+                        robject2.Id = id;
+                        MeasuringPlaces.Add(robject2);
+                        AllMeasuringPlaces.Add(id, robject2);
+                        break;
+                        
+                    case "IsUltravioletLightPresent":
+                        IsUltravioletLightPresent = elt_info.Value;
+                        break;
+
+                    case "IsNoNaturalLight":
+                        IsNoNaturalLight = elt_info.Value;
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Builds the summary table, then one bold header row per place followed by one row per
+        /// reading that is present; absent readings produce no row.
+        /// </summary>
+        public override System.Windows.Documents.FlowDocument getXAML()
+        {
+            FlowDocument doc = new FlowDocument();
+            doc.Background = Brushes.White;
+            util.AddParagraph(doc, this.Caption, FontHeaderSize, TextAlignment.Center, FontWeights.Bold);
+
+            string ult = "";
+            // Only the exact lowercase string "true" counts; "True" or "1" are treated as not set.
+            if (IsNoNaturalLight == "true")
+            {
+                ult = "На рабочем месте отсутствует естественное освещение в течение всего рабочего дня";
+            }
+
+            // The two ultraviolet checks are separate: "true" and "false" each add their own
+            // sentence, and any other value adds nothing.
+            if (IsUltravioletLightPresent == "true")
+            {
+                // Joins sentences with ";\n" only when one is already present, so the text never
+                // starts with a separator.
+                if (ult != "")
+                {
+                    ult += ";\n";
+                }
+                ult += "На рабочем месте имеются профилактические мероприятия по ультрафиолетовому облучению работников.";
+            }
+
+            if (IsUltravioletLightPresent == "false")
+            {
+                if (ult != "")
+                {
+                    ult += ";\n";
+                }
+                ult += "На рабочем месте отсутствуют профилактические мероприятия по ультрафиолетовому облучению работников.";
+            }
+
+
+            // The heading is added only when at least one sentence was produced, so the paragraph
+            // is omitted entirely otherwise.
+            if (ult != "")
+            {
+                ult = "Особенности СОУТ на подземных работах (приказ 996н):\n" + ult;
+                util.AddParagraph(doc, ult, 12, TextAlignment.Left, FontWeights.Normal);
+            }
+
+            string room996 = "";
+
+
+            Table t1 = util.ReadTable(Properties.Resources.tabl_emp_itog);
+            doc.Blocks.Add(t1);
+
+            TableRow tbr = util.AddTableRow(t1);
+            tbr.FontWeight = FontWeights.Bold;
+            util.AddCell(tbr, TextAlignment.Center, "Освещение");
+            // WorkingConditions here is the factor-level class taken from the inherited data, not
+            // from any single place.
+            util.AddCell(tbr, TextAlignment.Center, WorkingConditions);
+
+            //Результаты измерений
+            util.AddParagraph(doc, "Результаты измерения", 14, TextAlignment.Center, FontWeights.Bold);
+            Table t2 = util.ReadTable(Properties.Resources.tabl_micro_gen);
+            doc.Blocks.Add(t2);
+            int ct = 0;
+            // ct restarts at 1 for every call and numbers the places in list order, independent of
+            // their Ids.
+            foreach (XMeasuringPlaceOsv mesplc in MeasuringPlaces)
+            {
+                ct++;
+
+                tbr = util.AddTableRow(t2);
+                tbr.FontWeight = FontWeights.Bold;
+                util.AddCell(tbr, TextAlignment.Center, ct.ToString());
+                util.AddCell(tbr, TextAlignment.Center, mesplc.Name);
+                util.AddCell(tbr, TextAlignment.Center, mesplc.Date);
+                util.AddCell(tbr, TextAlignment.Center, "");
+
+                // Any non-empty RoomType996n marks the place; the value itself is not shown.
+                if (mesplc.RoomType996n != "")
+                {
+                    room996 = "Приказ 96н";
+                }
+                else
+                {
+                    room996 = "";
+                }
+                util.AddCell(tbr, TextAlignment.Center, room996);
+                util.AddCell(tbr, TextAlignment.Center, util.get_procent_from_duration(mesplc.Duration));
+                util.AddCell(tbr, TextAlignment.Center, mesplc.WorkingConditions);
+                util.AddCell(tbr, TextAlignment.Center, "");
+                util.AddCell(tbr, TextAlignment.Center, "");
+
+                if (mesplc.GeneralIllumination != null)
+                {
+                    tbr = util.AddTableRow(t2);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.GeneralIllumination.Name);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+
+                    string val = mesplc.GeneralIllumination.Value;
+                    util.AddCell(tbr, TextAlignment.Center, val);
+                    string norm = mesplc.GeneralIllumination.NormValue;
+                    util.AddCell(tbr, TextAlignment.Center, norm);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.GeneralIllumination.WorkingConditions);
+
+                    // The tag pairs the place Id with the reading kind so one shared click handler
+                    // can find the right reading.
+                    button_tag rETag;
+                    rETag = new button_tag();
+                    rETag.Id = mesplc.Id;
+                    rETag.osv_param = osv_params.GeneralIllumination;
+                    util.AddButtonCell(tbr, Zone_Click, rETag, "СИ/Персонал");
+                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                }
+
+                if (mesplc.CombinedIlluminationTotal != null)
+                {
+                    tbr = util.AddTableRow(t2);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationTotal.Name);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+
+                    string val = mesplc.CombinedIlluminationTotal.Value;
+                    util.AddCell(tbr, TextAlignment.Center, val);
+                    string norm = mesplc.CombinedIlluminationTotal.NormValue;
+                    util.AddCell(tbr, TextAlignment.Center, norm);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationTotal.WorkingConditions);
+
+                    button_tag rETag;
+                    rETag = new button_tag();
+                    rETag.Id = mesplc.Id;
+                    rETag.osv_param = osv_params.CombinedIlluminationTotal;
+                    util.AddButtonCell(tbr, Zone_Click, rETag, "СИ/Персонал");
+                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                }
+
+                if (mesplc.CombinedIlluminationFromGeneral != null)
+                {
+                    tbr = util.AddTableRow(t2);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationFromGeneral.Name);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+
+                    string val = mesplc.CombinedIlluminationFromGeneral.Value;
+                    util.AddCell(tbr, TextAlignment.Center, val);
+                    string norm = mesplc.CombinedIlluminationFromGeneral.NormValue;
+                    util.AddCell(tbr, TextAlignment.Center, norm);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationFromGeneral.WorkingConditions);
+
+                    button_tag rETag;
+                    rETag = new button_tag();
+                    rETag.Id = mesplc.Id;
+                    rETag.osv_param = osv_params.CombinedIlluminationFromGeneral;
+                    util.AddButtonCell(tbr, Zone_Click, rETag, "СИ/Персонал");
+                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                }
+
+                if (mesplc.DirectGlare != null)
+                {
+                    tbr = util.AddTableRow(t2);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.DirectGlare.Name);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+
+                    // Glare readings show "-" in both the value and the norm columns; the norm
+                    // read above is not displayed.
+                    util.AddCell(tbr, TextAlignment.Center, "-");
+                    string norm = mesplc.DirectGlare.NormValue;
+                    util.AddCell(tbr, TextAlignment.Center, "-");
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.DirectGlare.WorkingConditions);
+
+                    button_tag rETag;
+                    rETag = new button_tag();
+                    rETag.Id = mesplc.Id;
+                    rETag.osv_param = osv_params.DirectGlare;
+                    // Glare rows label the button "Персонал" because Zone_Click opens them with
+                    // the tools tab disabled.
+                    util.AddButtonCell(tbr, Zone_Click, rETag, "Персонал");
+                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                }
+
+                if (mesplc.ReflectedGlare != null)
+                {
+                    tbr = util.AddTableRow(t2);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.ReflectedGlare.Name);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+
+                    util.AddCell(tbr, TextAlignment.Center, "-");
+                    string norm = mesplc.ReflectedGlare.NormValue;
+                    util.AddCell(tbr, TextAlignment.Center, "-");
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.ReflectedGlare.WorkingConditions);
+
+                    button_tag rETag;
+                    rETag = new button_tag();
+                    rETag.Id = mesplc.Id;
+                    rETag.osv_param = osv_params.ReflectedGlare;
+                    util.AddButtonCell(tbr, Zone_Click, rETag, "Персонал");
+                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                }
+            }
+
+            AddExpertsInfo(doc);
+            return doc;
+        }
+
+        /// <summary>
+        /// Opens the regulations list for the reading named in the button's tag; an unknown Id does
+        /// nothing.
+        /// </summary>
+        public void ND_Click(object sender, RoutedEventArgs e)
+        {
+            // A direct cast throws on a non-Button sender, so the null check only guards a null
+            // sender.
+            Button btn = (Button)sender;
+            if (btn != null)
+            {
+                button_tag rETag = (button_tag)btn.Tag;
+
+                XMeasuringPlaceOsv mc = GetMeasuringPlaceById(rETag.Id);
+                if (mc == null) return;
+                switch (rETag.osv_param)
+                {
+                    case osv_params.GeneralIllumination:
+                        // The reading is not null-checked here; it is safe only because buttons
+                        // are created just for readings that exist.
+                        ShowND(mc.GeneralIllumination.NormativeActs);
+                        break;
+
+                    case osv_params.CombinedIlluminationFromGeneral:
+                        ShowND(mc.CombinedIlluminationFromGeneral.NormativeActs);
+                        break;
+
+                    case osv_params.CombinedIlluminationTotal:
+                        ShowND(mc.CombinedIlluminationTotal.NormativeActs);
+                        break;
+
+                    case osv_params.DirectGlare:
+                        ShowND(mc.DirectGlare.NormativeActs);
+                        break;
+
+                    case osv_params.ReflectedGlare:
+                        ShowND(mc.ReflectedGlare.NormativeActs);
+                        break;
+                }
+
+            }
+        }
+        private void ShowND(List<string> NormativeActs)
+        {
+            nd_frm znd_frm = new nd_frm();
+            znd_frm.nd_grid.ItemsSource = NormativeActs;
+            znd_frm.ShowDialog();
+        }
+
+        /// <summary>
+        /// Opens tools and staff for the tagged reading; glare readings pass flag 1 to show only
+        /// the staff tab.
+        /// </summary>
+        public void Zone_Click(object sender, RoutedEventArgs e)
+        {
+            Button btn = (Button)sender;
+            if (btn != null)
+            {
+                button_tag rETag = (button_tag)btn.Tag;
+
+                XMeasuringPlaceOsv mc = GetMeasuringPlaceById(rETag.Id);
+                if (mc == null) return;
+                switch (rETag.osv_param)
+                {
+                    case osv_params.GeneralIllumination:
+                        ShowSIPers(mc.GeneralIllumination.MeasuringTools, mc.GeneralIllumination.Workers);
+                        break;
+
+                    case osv_params.CombinedIlluminationFromGeneral:
+                        ShowSIPers(mc.CombinedIlluminationFromGeneral.MeasuringTools, mc.CombinedIlluminationFromGeneral.Workers);
+                        break;
+
+                    case osv_params.CombinedIlluminationTotal:
+                        ShowSIPers(mc.CombinedIlluminationTotal.MeasuringTools, mc.CombinedIlluminationTotal.Workers);
+                        break;
+
+                    case osv_params.DirectGlare:
+                        ShowSIPers(mc.DirectGlare.MeasuringTools, mc.DirectGlare.Workers, 1);
+                        break;
+
+                    case osv_params.ReflectedGlare:
+                        ShowSIPers(mc.ReflectedGlare.MeasuringTools, mc.ReflectedGlare.Workers, 1);
+                        break;
+                }
+                
+            }
+        }
+        
+        /// <summary>
+        /// flag 1 disables the tools tab and preselects staff; any other value leaves the window in
+        /// its default state.
+        /// </summary>
+        private void ShowSIPers(List<XMeasuringTool> MeasuringTools, List<XWorker> Workers, int flag = 0)
+        {
+            si_pers_frm zsi_pers_frm = new si_pers_frm();
+            zsi_pers_frm.si_grid.ItemsSource = MeasuringTools;
+            zsi_pers_frm.pers_grid.ItemsSource = Workers;
+            if (flag == 1)
+            {
+                zsi_pers_frm.si_tab.IsEnabled = false;
+                zsi_pers_frm.pers_tab.IsSelected = true;
+            }
+            zsi_pers_frm.ShowDialog();
+        }
+
+        /// <summary>
+        /// Returns null when the Id is unknown; callers return early in that case.
+        /// </summary>
+        private XMeasuringPlaceOsv GetMeasuringPlaceById(int Id)
+        {
+            XMeasuringPlaceOsv m = null;
+            bool flag = AllMeasuringPlaces.TryGetValue(Id, out m);
+            return m;
+        }
+    }
+}
