@@ -1,4 +1,3 @@
-using evrario.util;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Windows.Documents;

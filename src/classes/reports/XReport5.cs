@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Windows;
 using evrario.classes.reports;
-using evrario.Data;
 using Newtonsoft.Json;
 
 namespace evrario.classes.reports

@@ -1,7 +1,4 @@
 using evrario.classes.reports;
-using evrario.classes.all;
-using evrario.classes.node;
-using RegistryAkot.classes.global;
 using System;
 using System.Collections.Generic;
 using System.Linq;
