@@ -388,7 +388,7 @@ namespace evrario.classes.reports
                         data.name = rm_name;
                         data.fac_name = "Ультразвук";
 
-                        data.param = "Уровень звукового давления, дБ (" + o.Value + " Гц)";
+                        data.param = "Уровень звукового давления, дБ (" + util.Dictionary.GetUltrasoundOctave(o.Octave) + " Гц)";
                         data.zone = p.Name;
                         data.value = o.Value;
 

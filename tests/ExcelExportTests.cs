@@ -1,0 +1,81 @@
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using evrario.classes;
+using Xunit;
+
+namespace evrario.Tests
+{
+    /// <summary>
+    /// "Сохранить в Excel": the protocols fill a copy of the shipped template from row 4 on.
+    /// </summary>
+    public class ExcelExportTests
+    {
+        [Fact]
+        public void Protocols_fill_the_template_one_row_per_equipment_or_user()
+        {
+            Xload2fgis load = new Xload2fgis();
+            load.protocols.Add(new Xload2fgis_protocol
+            {
+                number = "12-Ш", date = "2024-03-20", isCustomerPlace = true,
+                customer = new Xcustomer { type = "Юр. лицо", YLname = "ООО \"Ромашка\"", ogrn = "1027700132195", inn = "7701234567" },
+                testObject = new XtestObject { type = "Рабочее место", name = "Слесарь" },
+                testAddresses = new ObservableCollection<XtestAddress> { new XtestAddress { city = "Тула" } },
+                equipments = new ObservableCollection<Xequipment> { new Xequipment { name = "Шумомер" }, new Xequipment { name = "Люксметр" } },
+                approvedUsers = new ObservableCollection<XapprovedUser> { new XapprovedUser { lastName = "Иванов", firstName = "Иван", surName = "Иванович", role = "Исполнитель" } },
+            });
+            load.protocols.Add(new Xload2fgis_protocol
+            {
+                number = "13-М", isEquipmentNotSpecified = true,
+                customer = new Xcustomer { type = "ИП", IPfio = "Петров П.П.", ogrn = "нет" },
+                testObject = new XtestObject(),
+                testAddresses = new ObservableCollection<XtestAddress>(),
+                approvedUsers = new ObservableCollection<XapprovedUser> { new XapprovedUser { lastName = "Сидоров" } },
+            });
+
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
+            File.Copy("load2fgis.xlsx", path);
+            try
+            {
+                Assert.True(util_xls.ExportFgis2Loader(path, load));
+
+                using (SpreadsheetDocument doc = SpreadsheetDocument.Open(path, false))
+                {
+                    Worksheet sheet = ((WorksheetPart)doc.WorkbookPart.GetPartById("rId1")).Worksheet;
+                    string Cell(string reference)
+                    {
+                        Cell c = sheet.Descendants<Cell>().FirstOrDefault(x => x.CellReference == reference);
+                        return c == null ? null : c.InnerText;
+                    }
+
+                    Assert.Equal("12-Ш", Cell("A4"));
+                    Assert.Equal("Тула", Cell("H4"));
+                    Assert.Equal("Да", Cell("J4"));
+                    Assert.Equal("ООО \"Ромашка\"", Cell("O4"));
+                    Assert.Equal("1027700132195", Cell("P4"));
+                    Assert.Equal("Нет", Cell("U4"));
+                    Assert.Equal("Шумомер", Cell("V4"));
+                    Assert.Equal("Иванов Иван Иванович", Cell("AD4"));
+                    // The second row of a protocol repeats only the number beside its equipment.
+                    Assert.Equal("12-Ш", Cell("A5"));
+                    Assert.Null(Cell("B5"));
+                    Assert.Equal("Люксметр", Cell("V5"));
+                    Assert.Null(Cell("AD5"));
+
+                    Assert.Equal("13-М", Cell("A6"));
+                    Assert.Equal("Петров П.П.", Cell("S6"));
+                    Assert.Null(Cell("O6"));
+                    Assert.Null(Cell("P6"));
+                    Assert.Equal("Да", Cell("U6"));
+                    Assert.Null(Cell("A7"));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
