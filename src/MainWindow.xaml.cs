@@ -918,9 +918,9 @@ namespace evrario
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                util.MsgBox(e.OriginalSource.ToString());
+                util.MsgBox(ex.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
@@ -1085,9 +1085,9 @@ namespace evrario
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                util.MsgBox(e.OriginalSource.ToString());
+                util.MsgBox(ex.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
@@ -1294,9 +1294,9 @@ namespace evrario
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                util.MsgBox(e.OriginalSource.ToString());
+                util.MsgBox(ex.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
@@ -1633,9 +1633,9 @@ namespace evrario
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                util.MsgBox(e.OriginalSource.ToString());
+                util.MsgBox(ex.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }

@@ -182,7 +182,7 @@ namespace evrario.classes
                 // Any non-empty RoomType996n marks the place; the value itself is not shown.
                 if (mesplc.RoomType996n != "")
                 {
-                    room996 = "Приказ 96н";
+                    room996 = "Приказ 996н";
                 }
                 else
                 {

@@ -1386,6 +1386,20 @@ namespace evrario.classes.reports
                 izm_data.Add(data);
             }
 
+            if (fac.MotorStereotypyLocalLoad != null)
+            {
+                xrep_doc_data5 data = new xrep_doc_data5();
+                data.rm_num = rm_num;
+                data.name = rm_name;
+                data.fac_name = "Тяжесть труда";
+
+                data.param = "Стереотипные рабочие движения (при локальной нагрузке)";
+                data.zone = "-";
+                data.value = fac.MotorStereotypyLocalLoad.Value;
+
+                izm_data.Add(data);
+            }
+
             if (fac.MotorStereotypyRegionalLoad != null)
             {
                 xrep_doc_data5 data = new xrep_doc_data5();
