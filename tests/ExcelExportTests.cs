@@ -58,6 +58,9 @@ namespace evrario.Tests
                     Assert.Equal("Нет", Cell("U4"));
                     Assert.Equal("Шумомер", Cell("V4"));
                     Assert.Equal("Иванов Иван Иванович", Cell("AD4"));
+                    // Excel wants the cells of a row in ascending column order.
+                    string[] columns = sheet.Descendants<Row>().First(r => r.RowIndex == 4).Elements<Cell>().Select(c => c.CellReference.Value.TrimEnd('4')).ToArray();
+                    Assert.Equal(columns.OrderBy(c => c.Length).ThenBy(c => c, System.StringComparer.Ordinal), columns);
                     // The second row of a protocol repeats only the number beside its equipment.
                     Assert.Equal("12-Ш", Cell("A5"));
                     Assert.Null(Cell("B5"));

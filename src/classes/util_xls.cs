@@ -201,16 +201,7 @@ namespace evrario.classes
                 cell.CellReference = cellReference;
                 cell.DataType = CellValues.Number;
                 cell.CellValue = new CellValue(num.ToString());
-                // InsertAt uses the column number as a child position, which matches the column
-                // only when the row already holds every earlier cell in order.
-                if(row.ChildElements.Count < columnIndex)
-                {
-                    row.AppendChild(cell);
-                }
-                else
-                {
-                    row.InsertAt(cell, columnIndex);
-                }
+                InsertCell(row, cell, columnName);
             }
             else
             {
@@ -233,14 +224,7 @@ namespace evrario.classes
             {
                 cell = new Cell();
                 cell.CellReference = cellReference;
-                if(row.ChildElements.Count < columnIndex)
-                {
-                    row.AppendChild(cell);
-                }
-                else
-                {
-                    row.InsertAt(cell, columnIndex);
-                }
+                InsertCell(row, cell, columnName);
             }
             cell.DataType = CellValues.InlineString;
             var inlineString = new InlineString();
@@ -248,6 +232,27 @@ namespace evrario.classes
             tmp_text.Text = text;
             inlineString.AppendChild(tmp_text);
             cell.AppendChild(inlineString);
+        }
+
+        /// <summary>
+        /// Keeps the cells of a row in ascending column order: a new cell goes before the first
+        /// cell whose column comes after it, or at the end.
+        /// </summary>
+        private static void InsertCell(Row row, Cell cell, string columnName)
+        {
+            Cell next = row.Elements<Cell>().FirstOrDefault(c =>
+            {
+                string column = new string(c.CellReference.Value.TakeWhile(char.IsLetter).ToArray());
+                return column.Length > columnName.Length || (column.Length == columnName.Length && string.CompareOrdinal(column, columnName) > 0);
+            });
+            if (next == null)
+            {
+                row.AppendChild(cell);
+            }
+            else
+            {
+                row.InsertBefore(cell, next);
+            }
         }
 
         private static string GetExcelColumnName(int columnNumber)

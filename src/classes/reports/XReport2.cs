@@ -105,8 +105,8 @@ namespace evrario.classes.reports
                         case 4: line.factor4 = getClass(factor); break;
                         case 5: line.factor5 = getClass(factor); break;
                         case 6: line.factor6 = getClass(factor); break;
-                        case 7: line.factor7 = getClass(factor); break;
-                        case 8: line.factor8 = getClass(factor); break;
+                        case 7: line.factor8 = getClass(factor); break;
+                        case 8: line.factor7 = getClass(factor); break;
                         case 9: line.factor9 = getClass(factor); break;
                         case 10: line.factor10 = getClass(factor); break;
                         case 11: line.factor11 = getClass(factor); break;
