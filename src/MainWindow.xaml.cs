@@ -228,12 +228,13 @@ namespace evrario
 
         /// <summary>
         /// Loads the clicked factor on demand and shows its document in the hidden factor tab. The
-        /// row comes from the grid selection, so the click must first have selected the row.
+        /// row comes from the grid selection, so the click must first have selected the row. Only a
+        /// factor that load_kut marked for viewing (Action) is opened.
         /// </summary>
         private void OnHyperlinkClick(object sender, RoutedEventArgs e)
         {
             XFactor rm = factors_grid.SelectedItem as XFactor;
-            if (rm != null)
+            if (rm != null && rm.Action != null)
             {
                 rm.load();
 

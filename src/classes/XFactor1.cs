@@ -154,10 +154,7 @@ namespace evrario.classes
                 util.AddCell(tr, TextAlignment.Center, "", false);
                 util.AddCell(tr, TextAlignment.Center, XChemAg.WorkingConditions, false);
 
-                // A code that isn't numeric becomes 0 in the button Tag.
-                int kod = 0;
-                int.TryParse(XChemAg.Kod, out kod);
-                util.AddButtonCell(tr, Matter_Click, kod, "НД");
+                util.AddButtonCell(tr, Matter_Click, XChemAg, "НД");
 
 
                 foreach (XMeasuringPlaceF1 md in XChemAg.MeasuringPlaces)
@@ -211,19 +208,8 @@ namespace evrario.classes
 
             if (btn != null)
             {
-                // The Tag holds the int made from the code, so a code with leading zeros or one
-                // that isn't numeric will not match here, and no dialog opens.
-                string Kod = btn.Tag.ToString();
-                XChemicalAgent XChemAg = null;
-
-                foreach(XChemicalAgent c in ChemicalAgents)
-                {
-                    if (c.Kod == Kod)
-                    {
-                        XChemAg = c;
-                        break;
-                    }
-                }
+                // The Tag holds the agent itself, set in getXAML.
+                XChemicalAgent XChemAg = (XChemicalAgent)btn.Tag;
                 
                 if (XChemAg != null)
                 {

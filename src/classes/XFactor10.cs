@@ -87,6 +87,7 @@ namespace evrario.classes
         /// </summary>
         public override FlowDocument getXAML()
         {
+            XRadiationDose.i = 0;
             FlowDocument doc = new FlowDocument();
             doc.Background = Brushes.White;//получаем общий документ
             util.AddParagraph(doc, Caption, FontHeaderSize, TextAlignment.Center, FontWeights.Bold);//добавляем заголовок

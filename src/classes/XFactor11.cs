@@ -42,7 +42,7 @@ namespace evrario.classes
 
         /// <summary>
         /// The summary table, then one bold row per place followed by one row per reading that is
-        /// present.
+        /// present, and a row for the heat radiation dose of a reading that has one.
         /// </summary>
         public override FlowDocument getXAML()
         {
@@ -90,6 +90,15 @@ namespace evrario.classes
                     // The reading itself is the tag, so the handlers need no lookup.
                     util.AddButtonCell(tbr, Zone_Click, param, "СИ/Персонал");
                     util.AddButtonCell(tbr, ND_Click, param, "НД");
+
+                    if (param.DoseValue == "") continue;
+                    tbr = util.AddTableRow(t2);
+                    util.AddCell(tbr, TextAlignment.Center, "");
+                    util.AddCell(tbr, TextAlignment.Left, "Экспозиционная доза теплового облучения, Вт·ч", true);
+                    util.AddCell(tbr, TextAlignment.Center, param.DoseValue);
+                    util.AddCell(tbr, TextAlignment.Center, param.DoseNormValue);
+                    util.AddCell(tbr, TextAlignment.Center, param.DoseWorkingConditions);
+                    util.AddCell2(tbr, TextAlignment.Center, "", 2);
                 }
             }
 

@@ -116,11 +116,7 @@ namespace evrario.classes
 
                 util.AddCell(r, TextAlignment.Center, "", false);
                 util.AddCell(r, TextAlignment.Center, f.WorkingConditions, false);
-                // A code that is not a number gives tag 0, and Matter_Click then looks for an
-                // agent with code "0".
-                int matter_kod=0;
-                int.TryParse(f.Kod,out matter_kod);
-                util.AddButtonCell(r, Matter_Click, matter_kod, "НД");
+                util.AddButtonCell(r, Matter_Click, f, "НД");
 
                 //Добавляем ТП, где присутствует данный аэрозоль
                 foreach (XMeasuringPlaceF1 zone in f.MeasuringPlaces)
@@ -166,18 +162,8 @@ namespace evrario.classes
             Button btn = (Button)sender;
             if (btn != null)
             {
-                // Matches the first agent whose code equals the tag text; with tag 0 this finds an
-                // agent only if its code is exactly "0".
-                String mt_kod = btn.Tag.ToString();
-                XChemicalAgent cha = null;
-                foreach (XChemicalAgent m in ChemicalAgents)
-                {
-                    if (m.Kod == mt_kod)
-                    {
-                        cha = m;
-                        break;
-                    }
-                }
+                // The Tag holds the aerosol itself, set in getXAML.
+                XChemicalAgent cha = (XChemicalAgent)btn.Tag;
                 if (cha != null)
                 {
                     nd_frm df = new nd_frm();

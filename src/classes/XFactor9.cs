@@ -23,8 +23,7 @@ namespace evrario.classes
         }
 
         /// <summary>
-        /// Never reset by getXAML, so building the document a second time continues numbering from
-        /// the previous total instead of starting again at 1.
+        /// Set to 0 at the start of getXAML, so every document numbers its rows from 1.
         /// </summary>
         public int iEmp { get; set; }
 
@@ -449,6 +448,7 @@ namespace evrario.classes
         /// </summary>
         public override FlowDocument getXAML()
         {
+            iEmp = 0;
             FlowDocument doc = new FlowDocument();
             doc.Background = Brushes.White;
 

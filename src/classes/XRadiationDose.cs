@@ -99,10 +99,10 @@ namespace evrario.classes
             return r;
         }
         /// <summary>
-        /// Static, so row numbers keep growing across all doses and all reports built in this
-        /// process; the first dose in a second report does not start at 1.
+        /// Static, so the row numbers run on across the doses of one document; XFactor10.getXAML
+        /// sets it to 0 first.
         /// </summary>
-        private static int i = 0;
+        internal static int i = 0;
         /// <summary>
         /// Writes a bold summary row, then one row per measuring place, then one row per
         /// radionuclide under each place.

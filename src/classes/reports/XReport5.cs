@@ -388,7 +388,7 @@ namespace evrario.classes.reports
                         data.name = rm_name;
                         data.fac_name = "Ультразвук";
 
-                        data.param = "Уровень звукового давления, дБ (" + util.Dictionary.GetUltrasoundOctave(o.Octave) + " Гц)";
+                        data.param = "Уровень звукового давления, дБ (" + util.Dictionary.GetUltrasoundOctave(o.Octave) + " кГц)";
                         data.zone = p.Name;
                         data.value = o.Value;
 
