@@ -42,12 +42,6 @@ namespace evrario.classes.reports {
             ObservableCollection<xrep_doc_data2> data = new ObservableCollection<xrep_doc_data2>();
             ObservableCollection<xrep_doc_data2> data2 = new ObservableCollection<xrep_doc_data2>();
 
-            Dictionary<string, string> dictionary = new Dictionary<string, string>();
-            foreach (XWorker Worker in Attestation.AttestationOrganization.Experts.Concat( Attestation.AttestationOrganization.Workers )) {
-                if (!dictionary.ContainsKey( Worker.Id ))
-                    dictionary.Add( Worker.Id, Worker.Name.fio );
-            }
-
             foreach (XWorkPlaceAttested RM in Attestation.Enterprise.WorkPlaces.WorkPlacesAttested.RMs) {
                 foreach (XFactor RM_Factor in RM.Conditions.factors) {
                     if (RM_Factor.WorkingConditions != "-") {
@@ -56,9 +50,10 @@ namespace evrario.classes.reports {
                             __data.date = get_date( TM, RM_Factor.getXML.Parent );
                             __data.fac_name = util.replace_chars( RM_Factor.Caption );
                             string find_str = TM.Attribute( "Name" ).Value;
-                            string fio;
-                            if (TM.Name == "WorkerForMeasurement" && dictionary.TryGetValue( TM.Attribute( "Id" ).Value, out fio )) {
-                                find_str = fio;
+                            if (TM.Name == "WorkerForMeasurement") {
+                                XWorker worker = Attestation.AttestationOrganization.get_WorkerById( TM.Attribute( "Id" ).Value );
+                                if (worker != null)
+                                    find_str = worker.Name.fio;
                             }
                             __data.any_data = util.replace_chars( find_str );
                             if (!data.Contains( __data ))
