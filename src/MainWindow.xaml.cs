@@ -251,17 +251,29 @@ namespace evrario
         /// <summary>
         /// Replaces load2fgis with the deserialized file. The instance made with new is discarded.
         /// The XML-only tabs are hidden, and this object becomes the DataContext for the protocol
-        /// grids.
+        /// grids. A file that cannot be read or parsed is reported, and the view stays as it was.
         /// </summary>
         private void loadJSON(string filename)
         {
             SplashScreen ss = new SplashScreen("res/load.png");
             ss.Show(false);
 
+            Xload2fgis shown = load2fgis;
             load2fgis = new Xload2fgis();
-            string json_data = File.ReadAllText(filename);
+            try
+            {
+                string json_data = File.ReadAllText(filename);
 
-            load2fgis = Newtonsoft.Json.JsonConvert.DeserializeObject<Xload2fgis>(json_data);
+                load2fgis = Newtonsoft.Json.JsonConvert.DeserializeObject<Xload2fgis>(json_data);
+            }
+            catch (Exception)
+            {
+                // The protocols on screen stay, and so does the object their buttons save.
+                load2fgis = shown;
+                util.MsgBox("Не удается загрузить JSON-содержимое!");
+                ss.Close(TimeSpan.FromMinutes(0.01));
+                return;
+            }
 
             tab_docs.Visibility = Visibility.Visible;
             SetVisibilityLoad2fgis();
@@ -370,24 +382,23 @@ namespace evrario
 
                     case "WorkPlacesQuantity":
 
-                        // int.Parse throws on an empty or non-numeric value, and no handler
-                        // catches it here. The same value also feeds the "all workplaces" row of
-                        // the summary table.
-                        Attestation.WorkPlacesQuantity = int.Parse(item.Value);
+                        // An empty or non-numeric value counts as 0. The same value also feeds
+                        // the "all workplaces" row of the summary table.
+                        Attestation.WorkPlacesQuantity = XWorkPlace.ToInt(item.Value);
 
-                        Attestation.ved_data.rm_all.col_rm = int.Parse(item.Value);
+                        Attestation.ved_data.rm_all.col_rm = XWorkPlace.ToInt(item.Value);
 
                         break;
 
                     case "WorkPlacesAttested":
 
-                        Attestation.WorkPlacesAttested = int.Parse(item.Value);
+                        Attestation.WorkPlacesAttested = XWorkPlace.ToInt(item.Value);
 
                         break;
 
                     case "Region":
 
-                        Attestation.Region = int.Parse(item.Value);
+                        Attestation.Region = XWorkPlace.ToInt(item.Value);
 
                         break;
 
@@ -926,36 +937,48 @@ namespace evrario
                 return;
             }
 
-            OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
-            cmd.Connection = cn;
-
-            // One CREATE TABLE per new workbook makes the sheet. The column order here must match
-            // the INSERT below.
-            string sql = "CREATE TABLE [dravodor_data] (IZM_DATE VARCHAR, FACTOR VARCHAR, DATA MEMO );";
-
-
-
-            cmd.CommandText = sql;
-            cmd.ExecuteNonQuery();
-
-            // report4_grid.Items is the filtered view, so only rows that pass the current filters
-            // are exported.
-            foreach (xrep_doc_data2 item in report4_grid.Items)
+            try
             {
-                // OLE DB parameters are positional ("?"), so AddParam calls must follow the column
-                // list order.
-                sql = "INSERT INTO [dravodor_data](IZM_DATE, FACTOR, DATA) VALUES(?, ?, ?);";
+                OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
+                cmd.Connection = cn;
+
+                // One CREATE TABLE per new workbook makes the sheet. The column order here must match
+                // the INSERT below.
+                string sql = "CREATE TABLE [dravodor_data] (IZM_DATE VARCHAR, FACTOR VARCHAR, DATA MEMO );";
+
+
 
                 cmd.CommandText = sql;
-                cmd.Parameters.Clear();
-                AddParam(cmd, item.date);
-                AddParam(cmd, item.fac_name);
-                AddParam(cmd, item.any_data);
                 cmd.ExecuteNonQuery();
-            }
 
-            cn.Close();
-            ss.Close(TimeSpan.FromMinutes(0.005));
+                // report4_grid.Items is the filtered view, so only rows that pass the current filters
+                // are exported.
+                foreach (xrep_doc_data2 item in report4_grid.Items)
+                {
+                    // OLE DB parameters are positional ("?"), so AddParam calls must follow the column
+                    // list order.
+                    sql = "INSERT INTO [dravodor_data](IZM_DATE, FACTOR, DATA) VALUES(?, ?, ?);";
+
+                    cmd.CommandText = sql;
+                    cmd.Parameters.Clear();
+                    AddParam(cmd, item.date);
+                    AddParam(cmd, item.fac_name);
+                    AddParam(cmd, item.any_data);
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                // A failed CREATE or INSERT (e.g. a text longer than the column) is shown, and
+                // the workbook is released.
+                util.MsgBox(ex.Message);
+                return;
+            }
+            finally
+            {
+                cn.Close();
+                ss.Close(TimeSpan.FromMinutes(0.005));
+            }
             open_file(xls_path);
 
         }
@@ -1093,32 +1116,44 @@ namespace evrario
                 return;
             }
 
-            OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
-            cmd.Connection = cn;
-
-            string sql = "CREATE TABLE [dravodor_data] (rm_num VARCHAR, rm_name VARCHAR, factor VARCHAR, place VARCHAR, param VARCHAR, izm_value VARCHAR);";
-
-            cmd.CommandText = sql;
-            cmd.ExecuteNonQuery();
-
-            foreach (xrep_doc_data5 item in report5_grid.Items)
+            try
             {
-                sql = "INSERT INTO [dravodor_data](rm_num, rm_name, factor, place, param, izm_value) VALUES(?, ?, ?, ?, ?, ?);";
+                OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
+                cmd.Connection = cn;
+
+                string sql = "CREATE TABLE [dravodor_data] (rm_num VARCHAR, rm_name VARCHAR, factor VARCHAR, place VARCHAR, param VARCHAR, izm_value VARCHAR);";
 
                 cmd.CommandText = sql;
-                cmd.Parameters.Clear();
-                AddParam(cmd, item.rm_num);
-                // The workplace name is written wrapped in square brackets.
-                AddParam(cmd, "[" + item.name + "]");
-                AddParam(cmd, item.fac_name);
-                AddParam(cmd, item.zone);
-                AddParam(cmd, item.param);
-                AddParam(cmd, item.value);
                 cmd.ExecuteNonQuery();
-            }
 
-            cn.Close();
-            ss.Close(TimeSpan.FromMinutes(0.005));
+                foreach (xrep_doc_data5 item in report5_grid.Items)
+                {
+                    sql = "INSERT INTO [dravodor_data](rm_num, rm_name, factor, place, param, izm_value) VALUES(?, ?, ?, ?, ?, ?);";
+
+                    cmd.CommandText = sql;
+                    cmd.Parameters.Clear();
+                    AddParam(cmd, item.rm_num);
+                    // The workplace name is written wrapped in square brackets.
+                    AddParam(cmd, "[" + item.name + "]");
+                    AddParam(cmd, item.fac_name);
+                    AddParam(cmd, item.zone);
+                    AddParam(cmd, item.param);
+                    AddParam(cmd, item.value);
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                // A failed CREATE or INSERT (e.g. a text longer than the column) is shown, and
+                // the workbook is released.
+                util.MsgBox(ex.Message);
+                return;
+            }
+            finally
+            {
+                cn.Close();
+                ss.Close(TimeSpan.FromMinutes(0.005));
+            }
             open_file(xls_path);
 
         }
@@ -1302,74 +1337,86 @@ namespace evrario
                 return;
             }
 
-            OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
-            cmd.Connection = cn;
-
-
-            // cols picks the table layout: 2 gives factor and data, 1 gives data only, and any
-            // other value gives workplace, factor and data. CREATE and INSERT must use the same
-            // branch.
-            int cols = rep.cols;
-
-            string sql;
-
-            switch (cols)
+            try
             {
-                case 2:
-                    //2 колонки
-                    sql = "CREATE TABLE [dravodor_data] (FACTOR VARCHAR, DATA MEMO );";
-                    break;
-
-                case 1:
-                    //одна колонка
-                    sql = "CREATE TABLE [dravodor_data] (DATA MEMO);";
-                    break;
-
-                default:
-                    sql = "CREATE TABLE [dravodor_data] (RM VARCHAR, FACTOR VARCHAR, DATA MEMO );";
-                    break;
-            }
+                OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
+                cmd.Connection = cn;
 
 
-            cmd.CommandText = sql;
-            cmd.ExecuteNonQuery();
+                // cols picks the table layout: 2 gives factor and data, 1 gives data only, and any
+                // other value gives workplace, factor and data. CREATE and INSERT must use the same
+                // branch.
+                int cols = rep.cols;
 
-            foreach (xrep_doc_data item in report1_grid.Items)
-            {
-                cols = rep.cols;
-
-                cmd.Parameters.Clear();
+                string sql;
 
                 switch (cols)
                 {
                     case 2:
                         //2 колонки
-                        sql = "INSERT INTO [dravodor_data](FACTOR, DATA) VALUES(?, ?);";
-                        AddParam(cmd, item.fac_name);
-                        AddParam(cmd, item.nd);
+                        sql = "CREATE TABLE [dravodor_data] (FACTOR VARCHAR, DATA MEMO );";
                         break;
 
                     case 1:
                         //одна колонка
-                        sql = "INSERT INTO [dravodor_data](DATA) VALUES(?);";
-                        AddParam(cmd, item.nd);
+                        sql = "CREATE TABLE [dravodor_data] (DATA MEMO);";
                         break;
 
                     default:
-                        sql = "INSERT INTO [dravodor_data](RM, FACTOR, DATA) VALUES(?, ?, ?);";
-                        AddParam(cmd, item.rm_id);
-                        AddParam(cmd, item.fac_name);
-                        AddParam(cmd, item.nd);
+                        sql = "CREATE TABLE [dravodor_data] (RM VARCHAR, FACTOR VARCHAR, DATA MEMO );";
                         break;
                 }
 
 
                 cmd.CommandText = sql;
                 cmd.ExecuteNonQuery();
-            }
 
-            cn.Close();
-            ss.Close(TimeSpan.FromMinutes(0.005));
+                foreach (xrep_doc_data item in report1_grid.Items)
+                {
+                    cols = rep.cols;
+
+                    cmd.Parameters.Clear();
+
+                    switch (cols)
+                    {
+                        case 2:
+                            //2 колонки
+                            sql = "INSERT INTO [dravodor_data](FACTOR, DATA) VALUES(?, ?);";
+                            AddParam(cmd, item.fac_name);
+                            AddParam(cmd, item.nd);
+                            break;
+
+                        case 1:
+                            //одна колонка
+                            sql = "INSERT INTO [dravodor_data](DATA) VALUES(?);";
+                            AddParam(cmd, item.nd);
+                            break;
+
+                        default:
+                            sql = "INSERT INTO [dravodor_data](RM, FACTOR, DATA) VALUES(?, ?, ?);";
+                            AddParam(cmd, item.rm_id);
+                            AddParam(cmd, item.fac_name);
+                            AddParam(cmd, item.nd);
+                            break;
+                    }
+
+
+                    cmd.CommandText = sql;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                // A failed CREATE or INSERT (e.g. a text longer than the column) is shown, and
+                // the workbook is released.
+                util.MsgBox(ex.Message);
+                return;
+            }
+            finally
+            {
+                cn.Close();
+                ss.Close(TimeSpan.FromMinutes(0.005));
+            }
             open_file(xls_path);
 
         }
@@ -1641,56 +1688,68 @@ namespace evrario
                 return;
             }
 
-            OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
-            cmd.Connection = cn;
-
-            string sql = "CREATE TABLE [dravodor_data] (rm_num VARCHAR, rm_name VARCHAR, col_rab LONG, col_wom LONG, him VARCHAR, bio VARCHAR,\r\n" +
-                "                apfd VARCHAR, shum VARCHAR, infr VARCHAR, ultr VARCHAR, vibr_o VARCHAR, vibr_l VARCHAR, emp VARCHAR,\r\n" +
-                "                rad VARCHAR, micr VARCHAR, osv VARCHAR, tyag VARCHAR, napr VARCHAR, itog VARCHAR, dopl VARCHAR,\r\n" +
-                "                otpusk VARCHAR, sokr_den VARCHAR, milk VARCHAR, prof_pit VARCHAR, lpo VARCHAR);";
-
-            cmd.CommandText = sql;
-            cmd.ExecuteNonQuery();
-
-            foreach (xrep_doc_rm item in dat)
+            try
             {
-                // 25 columns and 25 placeholders. The AddParam order below must follow this list
-                // exactly.
-                sql = "INSERT INTO [dravodor_data] (rm_num, rm_name, col_rab, col_wom, him, bio, apfd, shum, infr, ultr, vibr_o, vibr_l, emp, rad, micr, osv, tyag, napr, itog, dopl, otpusk, sokr_den, milk, prof_pit, lpo) VALUES ";
-                sql += "(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?);";
+                OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
+                cmd.Connection = cn;
+
+                string sql = "CREATE TABLE [dravodor_data] (rm_num VARCHAR, rm_name VARCHAR, col_rab LONG, col_wom LONG, him VARCHAR, bio VARCHAR,\r\n" +
+                    "                apfd VARCHAR, shum VARCHAR, infr VARCHAR, ultr VARCHAR, vibr_o VARCHAR, vibr_l VARCHAR, emp VARCHAR,\r\n" +
+                    "                rad VARCHAR, micr VARCHAR, osv VARCHAR, tyag VARCHAR, napr VARCHAR, itog VARCHAR, dopl VARCHAR,\r\n" +
+                    "                otpusk VARCHAR, sokr_den VARCHAR, milk VARCHAR, prof_pit VARCHAR, lpo VARCHAR);";
 
                 cmd.CommandText = sql;
-                cmd.Parameters.Clear();
-                AddParam(cmd, item.rm_num);
-                AddParam(cmd, item.rm_name);
-                AddParam(cmd, item.colrab);
-                AddParam(cmd, item.colwom);
-                AddParam(cmd, item.factor1);
-                AddParam(cmd, item.factor2);
-                AddParam(cmd, item.factor3);
-                AddParam(cmd, item.factor4);
-                AddParam(cmd, item.factor5);
-                AddParam(cmd, item.factor6);
-                AddParam(cmd, item.factor7);
-                AddParam(cmd, item.factor8);
-                AddParam(cmd, item.factor9);
-                AddParam(cmd, item.factor10);
-                AddParam(cmd, item.factor11);
-                AddParam(cmd, item.factor12);
-                AddParam(cmd, item.factor13);
-                AddParam(cmd, item.factor14);
-                AddParam(cmd, item.kut);
-                AddParam(cmd, item.dopl);
-                AddParam(cmd, item.otpusk);
-                AddParam(cmd, item.week);
-                AddParam(cmd, item.milk);
-                AddParam(cmd, item.prof_pit);
-                AddParam(cmd, item.lpo);
                 cmd.ExecuteNonQuery();
-            }
 
-            cn.Close();
-            ss.Close(TimeSpan.FromMinutes(0.005));
+                foreach (xrep_doc_rm item in dat)
+                {
+                    // 25 columns and 25 placeholders. The AddParam order below must follow this list
+                    // exactly.
+                    sql = "INSERT INTO [dravodor_data] (rm_num, rm_name, col_rab, col_wom, him, bio, apfd, shum, infr, ultr, vibr_o, vibr_l, emp, rad, micr, osv, tyag, napr, itog, dopl, otpusk, sokr_den, milk, prof_pit, lpo) VALUES ";
+                    sql += "(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?);";
+
+                    cmd.CommandText = sql;
+                    cmd.Parameters.Clear();
+                    AddParam(cmd, item.rm_num);
+                    AddParam(cmd, item.rm_name);
+                    AddParam(cmd, item.colrab);
+                    AddParam(cmd, item.colwom);
+                    AddParam(cmd, item.factor1);
+                    AddParam(cmd, item.factor2);
+                    AddParam(cmd, item.factor3);
+                    AddParam(cmd, item.factor4);
+                    AddParam(cmd, item.factor5);
+                    AddParam(cmd, item.factor6);
+                    AddParam(cmd, item.factor7);
+                    AddParam(cmd, item.factor8);
+                    AddParam(cmd, item.factor9);
+                    AddParam(cmd, item.factor10);
+                    AddParam(cmd, item.factor11);
+                    AddParam(cmd, item.factor12);
+                    AddParam(cmd, item.factor13);
+                    AddParam(cmd, item.factor14);
+                    AddParam(cmd, item.kut);
+                    AddParam(cmd, item.dopl);
+                    AddParam(cmd, item.otpusk);
+                    AddParam(cmd, item.week);
+                    AddParam(cmd, item.milk);
+                    AddParam(cmd, item.prof_pit);
+                    AddParam(cmd, item.lpo);
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                // A failed CREATE or INSERT (e.g. a text longer than the column) is shown, and
+                // the workbook is released.
+                util.MsgBox(ex.Message);
+                return;
+            }
+            finally
+            {
+                cn.Close();
+                ss.Close(TimeSpan.FromMinutes(0.005));
+            }
             open_file(xls_path);
         }
 

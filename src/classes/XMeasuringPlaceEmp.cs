@@ -131,7 +131,7 @@ namespace evrario.classes
                 string retval = ""; 
                 foreach (var d in MeasuringDatas)
                 {
-                    retval = retval == "" ? d.Value : retval + "; " + d.Value;                
+                    retval = retval == "" ? d.Value ?? "" : retval + "; " + d.Value;                
                 }
                 return retval;
             }

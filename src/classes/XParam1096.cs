@@ -76,8 +76,7 @@ namespace evrario.classes
                         break;
 
                     // Experts are resolved by Id from the attesting organisation; a missing Id or
-                    // an unknown worker is dropped without error. MeasuringTools is never filled
-                    // here, so it stays empty.
+                    // an unknown worker is dropped without error.
                     case "Expert":
                         var id = GetEltId(elt);
                         if (id != null)
@@ -85,6 +84,27 @@ namespace evrario.classes
                             worker = util.Attestation.AttestationOrganization.get_WorkerById(id);
                             if (worker != null)
                                 Workers.Add(worker);
+                        }
+                        break;
+
+                    // Looks in the organisation's own laboratory first, then in the outer
+                    // laboratories in order, and keeps the first match.
+                    case "MeasuringTool":
+                        var si_id = GetEltId(elt);
+                        if (si_id != null)
+                        {
+                            XMeasuringTool si = util.Attestation.AttestationOrganization.Laboratory.get_SIById(si_id);
+                            if (si == null)
+                            {
+                                foreach (XLaboratory lab in util.Attestation.OuterLaboratories)
+                                {
+                                    si = lab.get_SIById(si_id);
+                                    if (si != null)
+                                        break;
+                                }
+                            }
+                            if (si != null)
+                                MeasuringTools.Add(si);
                         }
                         break;
 
