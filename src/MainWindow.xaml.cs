@@ -72,8 +72,7 @@ namespace evrario
 
             if (Directory.Exists(dir))
             {
-                List<String> lst_files = (Directory.GetFiles(dir)).ToList<String>();
-                foreach (var file in lst_files)
+                foreach (var file in Directory.GetFiles(dir))
                 {
                     if (!file.Contains(DateTime.Now.ToString("yyyy-MM-dd")))
                     {
@@ -233,12 +232,12 @@ namespace evrario
         /// </summary>
         private void OnHyperlinkClick(object sender, RoutedEventArgs e)
         {
-            XFactor rm = factors_grid.SelectedItem as XFactor;
-            if (rm != null && rm.Action != null)
+            XFactor factor = factors_grid.SelectedItem as XFactor;
+            if (factor != null && factor.Action != null)
             {
-                rm.load();
+                factor.load();
 
-                factors_doc.Document = rm.getXAML();
+                factors_doc.Document = factor.getXAML();
 
                 factors_doc_tab.Visibility = Visibility.Visible;
                 factors_doc_tab.IsSelected = true;
@@ -462,65 +461,59 @@ namespace evrario
         private void load_ved()
         {
             //рабочие места
-            var xsout = Attestation.Enterprise.WorkPlaces.SimilarWorkPlaces.RMs;
-            var xxsout = Attestation.Enterprise.WorkPlaces.WorkPlacesDeclared.RMs;
-            var x3 = Attestation.Enterprise.WorkPlaces.WorkPlacesImpossible.RMs;
-            var xxx = Attestation.Enterprise.WorkPlaces.WorkPlacesAttested.RMs;
+            var similar = Attestation.Enterprise.WorkPlaces.SimilarWorkPlaces.RMs;
+            var declared = Attestation.Enterprise.WorkPlaces.WorkPlacesDeclared.RMs;
+            var impossible = Attestation.Enterprise.WorkPlaces.WorkPlacesImpossible.RMs;
+            var attested = Attestation.Enterprise.WorkPlaces.WorkPlacesAttested.RMs;
 
 
-            int count1 = xsout.Count();
-            int count2 = xxsout.Count();
-            int count3 = x3.Count();
-            int count4 = xxx.Count();
+            Attestation.ved_data.rm_sout.col_rm = similar.Count() + declared.Count() + impossible.Count() + attested.Count();
+            Attestation.ved_data.rm_sout.col_rab = similar.Sum(m => m.WorkersQuantity) + declared.Sum(m => m.WorkersQuantity) + impossible.Sum(m => m.WorkersQuantity) + attested.Sum(m => m.WorkersQuantity);
+            Attestation.ved_data.rm_sout.col_wom = similar.Sum(m => m.WomansQuantity) + declared.Sum(m => m.WomansQuantity) + impossible.Sum(m => m.WomansQuantity) + attested.Sum(m => m.WomansQuantity);
+            Attestation.ved_data.rm_sout.col_18 = similar.Sum(m => m.TeenagersQuantity) + declared.Sum(m => m.TeenagersQuantity) + impossible.Sum(m => m.TeenagersQuantity) + attested.Sum(m => m.TeenagersQuantity);
+            Attestation.ved_data.rm_sout.col_inv = similar.Sum(m => m.InvalidsQuantity) + declared.Sum(m => m.InvalidsQuantity) + impossible.Sum(m => m.InvalidsQuantity) + attested.Sum(m => m.InvalidsQuantity);
 
+            Attestation.ved_data.rm_1.col_rm = similar.Where(m => m.WorkingConditionsSum == "1").Count() + attested.Where(m => m.WorkingConditionsSum == "1").Count();
+            Attestation.ved_data.rm_1.col_rab = similar.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.WorkersQuantity) + attested.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.WorkersQuantity);
+            Attestation.ved_data.rm_1.col_wom = similar.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.WomansQuantity) + attested.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.WomansQuantity);
+            Attestation.ved_data.rm_1.col_18 = similar.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.TeenagersQuantity) + attested.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.TeenagersQuantity);
+            Attestation.ved_data.rm_1.col_inv = similar.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.InvalidsQuantity) + attested.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.InvalidsQuantity);
 
-            Attestation.ved_data.rm_sout.col_rm = xsout.Count() + xxsout.Count() + x3.Count() + xxx.Count();
-            Attestation.ved_data.rm_sout.col_rab = xsout.Sum(m => m.WorkersQuantity) + xxsout.Sum(m => m.WorkersQuantity) + x3.Sum(m => m.WorkersQuantity) + xxx.Sum(m => m.WorkersQuantity);
-            Attestation.ved_data.rm_sout.col_wom = xsout.Sum(m => m.WomansQuantity) + xxsout.Sum(m => m.WomansQuantity) + x3.Sum(m => m.WomansQuantity) + xxx.Sum(m => m.WomansQuantity);
-            Attestation.ved_data.rm_sout.col_18 = xsout.Sum(m => m.TeenagersQuantity) + xxsout.Sum(m => m.TeenagersQuantity) + x3.Sum(m => m.TeenagersQuantity) + xxx.Sum(m => m.TeenagersQuantity);
-            Attestation.ved_data.rm_sout.col_inv = xsout.Sum(m => m.InvalidsQuantity) + xxsout.Sum(m => m.InvalidsQuantity) + x3.Sum(m => m.InvalidsQuantity) + xxx.Sum(m => m.InvalidsQuantity);
+            Attestation.ved_data.rm_2.col_rm = similar.Where(m => m.WorkingConditionsSum == "2").Count() + attested.Where(m => m.WorkingConditionsSum == "2").Count() + declared.Count();
+            Attestation.ved_data.rm_2.col_rab = similar.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.WorkersQuantity) + attested.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.WorkersQuantity) + declared.Sum(m => m.WorkersQuantity);
+            Attestation.ved_data.rm_2.col_wom = similar.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.WomansQuantity) + attested.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.WomansQuantity) + declared.Sum(m => m.WomansQuantity);
+            Attestation.ved_data.rm_2.col_18 = similar.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.TeenagersQuantity) + attested.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.TeenagersQuantity) + declared.Sum(m => m.TeenagersQuantity);
+            Attestation.ved_data.rm_2.col_inv = similar.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.InvalidsQuantity) + attested.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.InvalidsQuantity) + declared.Sum(m => m.InvalidsQuantity);
 
-            Attestation.ved_data.rm_1.col_rm = xsout.Where(m => m.WorkingConditionsSum == "1").Count() + xxx.Where(m => m.WorkingConditionsSum == "1").Count();
-            Attestation.ved_data.rm_1.col_rab = xsout.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.WorkersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.WorkersQuantity);
-            Attestation.ved_data.rm_1.col_wom = xsout.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.WomansQuantity) + xxx.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.WomansQuantity);
-            Attestation.ved_data.rm_1.col_18 = xsout.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.TeenagersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.TeenagersQuantity);
-            Attestation.ved_data.rm_1.col_inv = xsout.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.InvalidsQuantity) + xxx.Where(m => m.WorkingConditionsSum == "1").Sum(m => m.InvalidsQuantity);
+            Attestation.ved_data.rm_31.col_rm = similar.Where(m => m.WorkingConditionsSum == "3.1").Count() + attested.Where(m => m.WorkingConditionsSum == "3.1").Count();
+            Attestation.ved_data.rm_31.col_rab = similar.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.WorkersQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.WorkersQuantity);
+            Attestation.ved_data.rm_31.col_wom = similar.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.WomansQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.WomansQuantity);
+            Attestation.ved_data.rm_31.col_18 = similar.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.TeenagersQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.TeenagersQuantity);
+            Attestation.ved_data.rm_31.col_inv = similar.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.InvalidsQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.InvalidsQuantity);
 
-            Attestation.ved_data.rm_2.col_rm = xsout.Where(m => m.WorkingConditionsSum == "2").Count() + xxx.Where(m => m.WorkingConditionsSum == "2").Count() + xxsout.Count();
-            Attestation.ved_data.rm_2.col_rab = xsout.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.WorkersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.WorkersQuantity) + xxsout.Sum(m => m.WorkersQuantity);
-            Attestation.ved_data.rm_2.col_wom = xsout.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.WomansQuantity) + xxx.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.WomansQuantity) + xxsout.Sum(m => m.WomansQuantity);
-            Attestation.ved_data.rm_2.col_18 = xsout.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.TeenagersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.TeenagersQuantity) + xxsout.Sum(m => m.TeenagersQuantity);
-            Attestation.ved_data.rm_2.col_inv = xsout.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.InvalidsQuantity) + xxx.Where(m => m.WorkingConditionsSum == "2").Sum(m => m.InvalidsQuantity) + xxsout.Sum(m => m.InvalidsQuantity);
+            Attestation.ved_data.rm_32.col_rm = similar.Where(m => m.WorkingConditionsSum == "3.2").Count() + attested.Where(m => m.WorkingConditionsSum == "3.2").Count();
+            Attestation.ved_data.rm_32.col_rab = similar.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.WorkersQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.WorkersQuantity);
+            Attestation.ved_data.rm_32.col_wom = similar.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.WomansQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.WomansQuantity);
+            Attestation.ved_data.rm_32.col_18 = similar.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.TeenagersQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.TeenagersQuantity);
+            Attestation.ved_data.rm_32.col_inv = similar.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.InvalidsQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.InvalidsQuantity);
 
-            Attestation.ved_data.rm_31.col_rm = xsout.Where(m => m.WorkingConditionsSum == "3.1").Count() + xxx.Where(m => m.WorkingConditionsSum == "3.1").Count();
-            Attestation.ved_data.rm_31.col_rab = xsout.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.WorkersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.WorkersQuantity);
-            Attestation.ved_data.rm_31.col_wom = xsout.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.WomansQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.WomansQuantity);
-            Attestation.ved_data.rm_31.col_18 = xsout.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.TeenagersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.TeenagersQuantity);
-            Attestation.ved_data.rm_31.col_inv = xsout.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.InvalidsQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.1").Sum(m => m.InvalidsQuantity);
+            Attestation.ved_data.rm_33.col_rm = similar.Where(m => m.WorkingConditionsSum == "3.3").Count() + attested.Where(m => m.WorkingConditionsSum == "3.3").Count();
+            Attestation.ved_data.rm_33.col_rab = similar.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.WorkersQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.WorkersQuantity);
+            Attestation.ved_data.rm_33.col_wom = similar.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.WomansQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.WomansQuantity);
+            Attestation.ved_data.rm_33.col_18 = similar.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.TeenagersQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.TeenagersQuantity);
+            Attestation.ved_data.rm_33.col_inv = similar.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.InvalidsQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.InvalidsQuantity);
 
-            Attestation.ved_data.rm_32.col_rm = xsout.Where(m => m.WorkingConditionsSum == "3.2").Count() + xxx.Where(m => m.WorkingConditionsSum == "3.2").Count();
-            Attestation.ved_data.rm_32.col_rab = xsout.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.WorkersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.WorkersQuantity);
-            Attestation.ved_data.rm_32.col_wom = xsout.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.WomansQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.WomansQuantity);
-            Attestation.ved_data.rm_32.col_18 = xsout.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.TeenagersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.TeenagersQuantity);
-            Attestation.ved_data.rm_32.col_inv = xsout.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.InvalidsQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.2").Sum(m => m.InvalidsQuantity);
+            Attestation.ved_data.rm_34.col_rm = similar.Where(m => m.WorkingConditionsSum == "3.4").Count() + attested.Where(m => m.WorkingConditionsSum == "3.4").Count();
+            Attestation.ved_data.rm_34.col_rab = similar.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.WorkersQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.WorkersQuantity);
+            Attestation.ved_data.rm_34.col_wom = similar.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.WomansQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.WomansQuantity);
+            Attestation.ved_data.rm_34.col_18 = similar.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.TeenagersQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.TeenagersQuantity);
+            Attestation.ved_data.rm_34.col_inv = similar.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.InvalidsQuantity) + attested.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.InvalidsQuantity);
 
-            Attestation.ved_data.rm_33.col_rm = xsout.Where(m => m.WorkingConditionsSum == "3.3").Count() + xxx.Where(m => m.WorkingConditionsSum == "3.3").Count();
-            Attestation.ved_data.rm_33.col_rab = xsout.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.WorkersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.WorkersQuantity);
-            Attestation.ved_data.rm_33.col_wom = xsout.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.WomansQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.WomansQuantity);
-            Attestation.ved_data.rm_33.col_18 = xsout.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.TeenagersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.TeenagersQuantity);
-            Attestation.ved_data.rm_33.col_inv = xsout.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.InvalidsQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.3").Sum(m => m.InvalidsQuantity);
-
-            Attestation.ved_data.rm_34.col_rm = xsout.Where(m => m.WorkingConditionsSum == "3.4").Count() + xxx.Where(m => m.WorkingConditionsSum == "3.4").Count();
-            Attestation.ved_data.rm_34.col_rab = xsout.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.WorkersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.WorkersQuantity);
-            Attestation.ved_data.rm_34.col_wom = xsout.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.WomansQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.WomansQuantity);
-            Attestation.ved_data.rm_34.col_18 = xsout.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.TeenagersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.TeenagersQuantity);
-            Attestation.ved_data.rm_34.col_inv = xsout.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.InvalidsQuantity) + xxx.Where(m => m.WorkingConditionsSum == "3.4").Sum(m => m.InvalidsQuantity);
-
-            Attestation.ved_data.rm_4.col_rm = xsout.Where(m => m.WorkingConditionsSum == "4").Count() + xxx.Where(m => m.WorkingConditionsSum == "4").Count() + x3.Count();
-            Attestation.ved_data.rm_4.col_rab = xsout.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.WorkersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.WorkersQuantity) + x3.Sum(m => m.WorkersQuantity);
-            Attestation.ved_data.rm_4.col_wom = xsout.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.WomansQuantity) + xxx.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.WomansQuantity) + x3.Sum(m => m.WomansQuantity);
-            Attestation.ved_data.rm_4.col_18 = xsout.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.TeenagersQuantity) + xxx.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.TeenagersQuantity) + x3.Sum(m => m.TeenagersQuantity);
-            Attestation.ved_data.rm_4.col_inv = xsout.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.InvalidsQuantity) + xxx.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.InvalidsQuantity) + x3.Sum(m => m.InvalidsQuantity);
+            Attestation.ved_data.rm_4.col_rm = similar.Where(m => m.WorkingConditionsSum == "4").Count() + attested.Where(m => m.WorkingConditionsSum == "4").Count() + impossible.Count();
+            Attestation.ved_data.rm_4.col_rab = similar.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.WorkersQuantity) + attested.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.WorkersQuantity) + impossible.Sum(m => m.WorkersQuantity);
+            Attestation.ved_data.rm_4.col_wom = similar.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.WomansQuantity) + attested.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.WomansQuantity) + impossible.Sum(m => m.WomansQuantity);
+            Attestation.ved_data.rm_4.col_18 = similar.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.TeenagersQuantity) + attested.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.TeenagersQuantity) + impossible.Sum(m => m.TeenagersQuantity);
+            Attestation.ved_data.rm_4.col_inv = similar.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.InvalidsQuantity) + attested.Where(m => m.WorkingConditionsSum == "4").Sum(m => m.InvalidsQuantity) + impossible.Sum(m => m.InvalidsQuantity);
 
 
         }
@@ -614,14 +607,14 @@ namespace evrario
             XWorkPlace WP = main_tree.SelectedItem as XWorkPlace;
             if (WP != null)
             {
-                if (RMStackPanel.Visibility != System.Windows.Visibility.Visible)
+                if (RMStackPanel.Visibility != Visibility.Visible)
                 {
-                    RMStackPanel.Visibility = System.Windows.Visibility.Visible;
+                    RMStackPanel.Visibility = Visibility.Visible;
                 }
             }
             else
             {
-                RMStackPanel.Visibility = System.Windows.Visibility.Hidden;
+                RMStackPanel.Visibility = Visibility.Hidden;
             }
 
         }
@@ -909,22 +902,20 @@ namespace evrario
                 }
             }
 
-            string cstring = GetConnectionString(xls_path);
-
-            OleDbConnection cn = new System.Data.OleDb.OleDbConnection(cstring);
+            OleDbConnection cn = new OleDbConnection(GetConnectionString(xls_path));
 
             // Open the connection
             try
             {
                 cn.Open();
             }
-            catch (System.InvalidOperationException oe)
+            catch (InvalidOperationException oe)
             {
                 util.MsgBox(oe.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
-            catch (System.Data.OleDb.OleDbException oe)
+            catch (OleDbException oe)
             {
                 util.MsgBox(oe.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
@@ -939,7 +930,7 @@ namespace evrario
 
             try
             {
-                OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
+                OleDbCommand cmd = new OleDbCommand();
                 cmd.Connection = cn;
 
                 // One CREATE TABLE per new workbook makes the sheet. The column order here must match
@@ -1088,22 +1079,20 @@ namespace evrario
                 }
             }
 
-            string cstring = GetConnectionString(xls_path);
-
-            OleDbConnection cn = new System.Data.OleDb.OleDbConnection(cstring);
+            OleDbConnection cn = new OleDbConnection(GetConnectionString(xls_path));
 
             // Open the connection
             try
             {
                 cn.Open();
             }
-            catch (System.InvalidOperationException oe)
+            catch (InvalidOperationException oe)
             {
                 util.MsgBox(oe.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
-            catch (System.Data.OleDb.OleDbException oe)
+            catch (OleDbException oe)
             {
                 util.MsgBox(oe.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
@@ -1118,7 +1107,7 @@ namespace evrario
 
             try
             {
-                OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
+                OleDbCommand cmd = new OleDbCommand();
                 cmd.Connection = cn;
 
                 string sql = "CREATE TABLE [dravodor_data] (rm_num VARCHAR, rm_name VARCHAR, factor VARCHAR, place VARCHAR, param VARCHAR, izm_value VARCHAR);";
@@ -1309,22 +1298,20 @@ namespace evrario
                 }
             }
 
-            string cstring = GetConnectionString(xls_path);
-
-            OleDbConnection cn = new System.Data.OleDb.OleDbConnection(cstring);
+            OleDbConnection cn = new OleDbConnection(GetConnectionString(xls_path));
 
             // Open the connection
             try
             {
                 cn.Open();
             }
-            catch (System.InvalidOperationException oe)
+            catch (InvalidOperationException oe)
             {
                 util.MsgBox(oe.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
-            catch (System.Data.OleDb.OleDbException oe)
+            catch (OleDbException oe)
             {
                 util.MsgBox(oe.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
@@ -1339,7 +1326,7 @@ namespace evrario
 
             try
             {
-                OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
+                OleDbCommand cmd = new OleDbCommand();
                 cmd.Connection = cn;
 
 
@@ -1373,8 +1360,6 @@ namespace evrario
 
                 foreach (xrep_doc_data item in report1_grid.Items)
                 {
-                    cols = rep.cols;
-
                     cmd.Parameters.Clear();
 
                     switch (cols)
@@ -1471,8 +1456,6 @@ namespace evrario
 
                 foreach (xrep_doc_data item in report1_grid.Items)
                 {
-                    cols = rep.cols;
-
                     switch (cols)
                     {
                         case 2:
@@ -1660,22 +1643,20 @@ namespace evrario
                 }
             }
 
-            string cstring = GetConnectionString(xls_path);
-
-            OleDbConnection cn = new System.Data.OleDb.OleDbConnection(cstring);
+            OleDbConnection cn = new OleDbConnection(GetConnectionString(xls_path));
 
             // Open the connection
             try
             {
                 cn.Open();
             }
-            catch (System.InvalidOperationException oe)
+            catch (InvalidOperationException oe)
             {
                 util.MsgBox(oe.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
                 return;
             }
-            catch (System.Data.OleDb.OleDbException oe)
+            catch (OleDbException oe)
             {
                 util.MsgBox(oe.Message);
                 ss.Close(TimeSpan.FromMinutes(0.005));
@@ -1690,7 +1671,7 @@ namespace evrario
 
             try
             {
-                OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
+                OleDbCommand cmd = new OleDbCommand();
                 cmd.Connection = cn;
 
                 string sql = "CREATE TABLE [dravodor_data] (rm_num VARCHAR, rm_name VARCHAR, col_rab LONG, col_wom LONG, him VARCHAR, bio VARCHAR,\r\n" +
@@ -1908,10 +1889,6 @@ namespace evrario
         //сохранить в Excel файл
         private void xls_btn_Click(object sender, RoutedEventArgs e)
         {
-            string Path = new FileInfo(Assembly.GetEntryAssembly().Location).DirectoryName + "\\DocumentFormat.OpenXml.dll";
-
-            var x = File.Exists(Path);
-
             string load2fgis_excel_path = new FileInfo(Assembly.GetEntryAssembly().Location).DirectoryName + "\\load2fgis.xlsx";
 
             if (!File.Exists(load2fgis_excel_path))
@@ -1934,9 +1911,7 @@ namespace evrario
 
             // The Excel template is copied over any earlier output before being filled. The
             // success message appears only when the export returns true.
-            bool flag = util_xls.ExportFgis2Loader(new_path, load2fgis);
-
-            if (flag)
+            if (util_xls.ExportFgis2Loader(new_path, load2fgis))
             {
                 util.MsgBox("Excel file successfully generated!");
             }
@@ -1949,7 +1924,7 @@ namespace evrario
         {
             // Removes the employee from every protocol, matching by last and first name. Only the
             // first match in each protocol is removed.
-            XapprovedUser user = (XapprovedUser)approvedUsers_grid.SelectedItem as XapprovedUser;
+            XapprovedUser user = approvedUsers_grid.SelectedItem as XapprovedUser;
 
             if (user != null)
             {
@@ -1957,13 +1932,11 @@ namespace evrario
                 {
                     if (item.approvedUsers != null)
                     {
-                        ObservableCollection<XapprovedUser> au = item.approvedUsers;
+                        IEnumerable<XapprovedUser> matches = item.approvedUsers.Where(u => u.lastName == user.lastName && u.firstName == user.firstName);
 
-                        IEnumerable<XapprovedUser> au2 = au.Where(u => u.lastName == user.lastName && u.firstName == user.firstName);
-
-                        if (au2.Count() > 0)
+                        if (matches.Count() > 0)
                         {
-                            item.approvedUsers.Remove(au2.First());
+                            item.approvedUsers.Remove(matches.First());
                         }
 
                     }
@@ -1981,7 +1954,7 @@ namespace evrario
         {
             // Copies the selected protocol's customer fields to every protocol, including the
             // selected one. The values are read into locals first.
-            Xload2fgis_protocol protocol = (Xload2fgis_protocol)prots_grid.SelectedItem as Xload2fgis_protocol;
+            Xload2fgis_protocol protocol = prots_grid.SelectedItem as Xload2fgis_protocol;
 
             if (protocol != null)
             {
@@ -2016,7 +1989,7 @@ namespace evrario
         {
             // Overwrites every test address of every protocol with the selected address's
             // subregion, city and other address.
-            XtestAddress address = (XtestAddress)izm_adr_grid.SelectedItem as XtestAddress;
+            XtestAddress address = izm_adr_grid.SelectedItem as XtestAddress;
 
             if (address != null)
             {
@@ -2046,7 +2019,7 @@ namespace evrario
         {
             // Removes the measuring tool from every protocol, matching by name and factory number.
             // Only the first match in each protocol is removed.
-            Xequipment si = (Xequipment)Equipment_grid.SelectedItem as Xequipment;
+            Xequipment si = Equipment_grid.SelectedItem as Xequipment;
 
             if (si != null)
             {
@@ -2054,13 +2027,11 @@ namespace evrario
                 {
                     if (item.equipments != null)
                     {
-                        ObservableCollection<Xequipment> au = item.equipments;
+                        IEnumerable<Xequipment> matches = item.equipments.Where(u => u.name == si.name && u.factoryNumber == si.factoryNumber);
 
-                        IEnumerable<Xequipment> au2 = au.Where(u => u.name == si.name && u.factoryNumber == si.factoryNumber);
-
-                        if (au2.Count() > 0)
+                        if (matches.Count() > 0)
                         {
-                            item.equipments.Remove(au2.First());
+                            item.equipments.Remove(matches.First());
                         }
 
                     }
