@@ -51,84 +51,82 @@ namespace evrario.classes.reports {
             fill_data_helper( Attestation, "descendant-or-self::MeasuringTool", "Средства измерений" );
             // The union picks up both WorkerForMeasurement and Expert elements under the factor.
             fill_data_helper( Attestation, "descendant-or-self::WorkerForMeasurement|Expert", "Персонал" );
-
-            return;
         }
 
         /// <summary>
         /// Adds three tables to rep_types for one element kind: per workplace and factor, per
         /// factor, and one overall list.
         /// </summary>
-        private void fill_data_helper( XAttestation Attestation, string xsl_tag, string header_name  ) {
+        private void fill_data_helper( XAttestation Attestation, string xpath, string header_name  ) {
 
             ObservableCollection<xrep_doc_data> data = new ObservableCollection<xrep_doc_data>();
             ObservableCollection<xrep_doc_data> data2 = new ObservableCollection<xrep_doc_data>();
             ObservableCollection<xrep_doc_data> data3 = new ObservableCollection<xrep_doc_data>();
 
-            Dictionary<string, string> dictionary = new Dictionary<string, string>();
+            Dictionary<string, string> fio_by_id = new Dictionary<string, string>();
 
             // Dictionary.Add throws on a duplicate key, so two experts sharing an Id stop the
             // whole build.
             foreach (XExpert Expert in Attestation.AttestationOrganization.Experts) {
-                dictionary.Add( Expert.Id, Expert.Name.fio);
+                fio_by_id.Add( Expert.Id, Expert.Name.fio);
             }
 
             foreach (XWorker Worker in Attestation.AttestationOrganization.Workers) {
                 // A worker whose Id matches an expert is skipped, so the expert's name wins.
-                if (! dictionary.ContainsKey(Worker.Id))
-                    dictionary.Add( Worker.Id, Worker.Name.fio);
+                if (! fio_by_id.ContainsKey(Worker.Id))
+                    fio_by_id.Add( Worker.Id, Worker.Name.fio);
             }
 
             foreach (XWorkPlaceAttested RM in Attestation.Enterprise.WorkPlaces.WorkPlacesAttested.RMs) {
                 foreach (XFactor RM_Factor in RM.Conditions.factors) {
                     // Factors marked "-" are not assessed and contribute no rows.
                     if ( RM_Factor.WorkingConditions != "-" ) {
-                        IEnumerable<XElement> TMs = RM_Factor.getXML.XPathSelectElements(xsl_tag);
+                        IEnumerable<XElement> TMs = RM_Factor.getXML.XPathSelectElements(xpath);
 
                         if ( TMs != null ) {
 
-                            List<xrep_doc_data> _data = new List<xrep_doc_data>( );
+                            List<xrep_doc_data> factor_rows = new List<xrep_doc_data>( );
 
                             foreach (XElement TM in TMs) {
-                                xrep_doc_data __data = new xrep_doc_data();
-                                __data.rm_id = util.replace_chars(RM.Id + " " + RM.Position);
-                                __data.fac_name = util.replace_chars(RM_Factor.Caption);
+                                xrep_doc_data row = new xrep_doc_data();
+                                row.rm_id = util.replace_chars(RM.Id + " " + RM.Position);
+                                row.fac_name = util.replace_chars(RM_Factor.Caption);
                                 // Normative acts use the element text. The other kinds need Name
                                 // and Id attributes, and a missing attribute throws
                                 // NullReferenceException.
-                                if ( xsl_tag.Contains("NormativeAct") ) {
-                                    __data.nd = TM.Value;
+                                if ( xpath.Contains("NormativeAct") ) {
+                                    row.nd = TM.Value;
                                 } else {
-                                    __data.nd = TM.Attribute("Name").Value;
-                                    string find_str = __data.nd;
-                                    string find_str_id = TM.Attribute("Id").Value;
+                                    row.nd = TM.Attribute("Name").Value;
+                                    string fio = row.nd;
+                                    string person_id = TM.Attribute("Id").Value;
 
                                     if (TM.Name == "Expert") {
                                         // If the Id is in neither list, the Name attribute stays
                                         // as the display name.
-                                        if (dictionary.TryGetValue(find_str_id, out find_str)) {
-                                            __data.nd = find_str;
+                                        if (fio_by_id.TryGetValue(person_id, out fio)) {
+                                            row.nd = fio;
                                         }
-                                        __data.nd = __data.nd + " - эксперт, проводивший оценку";
+                                        row.nd = row.nd + " - эксперт, проводивший оценку";
                                     }
                                     
                                     if ( TM.Name == "WorkerForMeasurement" ) {
-                                        if (dictionary.TryGetValue(find_str_id, out find_str)) {
-                                            __data.nd = find_str;
+                                        if (fio_by_id.TryGetValue(person_id, out fio)) {
+                                            row.nd = fio;
                                         }
-                                        __data.nd = __data.nd + " - сотрудник, проводивший измерения"; 
+                                        row.nd = row.nd + " - сотрудник, проводивший измерения"; 
                                     }
 
                                 }
                                 
-                                __data.nd = util.replace_chars(__data.nd);
-                                _data.Add(__data);
+                                row.nd = util.replace_chars(row.nd);
+                                factor_rows.Add(row);
                             }
 
                             // Distinct uses xrep_doc_data.Equals, so repeated entries under one
                             // factor collapse to one row.
-                            foreach (xrep_doc_data __data in _data.Distinct())
-                                data.Add(__data);
+                            foreach (xrep_doc_data row in factor_rows.Distinct())
+                                data.Add(row);
                         }
                     }
                 }
@@ -139,16 +137,16 @@ namespace evrario.classes.reports {
                 // workplaces. For example, two workplaces each listing the same act under the same
                 // factor give one row.
                 var r2 = data.Select(m => new xrep_doc_data { rm_id = "",fac_name = m.fac_name, nd = m.nd }).Distinct();
-                foreach (xrep_doc_data __data in r2.Distinct())
-                    data2.Add(__data);
+                foreach (xrep_doc_data row in r2.Distinct())
+                    data2.Add(row);
             }
 
             {
                 // Blanking both rm_id and fac_name leaves one row per distinct entry for the whole
                 // report.
                 var r3 = data.Select(m => new xrep_doc_data {  rm_id = "",fac_name = "", nd = m.nd }).Distinct();
-                foreach (xrep_doc_data __data in r3.Distinct())
-                    data3.Add(__data);
+                foreach (xrep_doc_data row in r3.Distinct())
+                    data3.Add(row);
             }
 
             xrep_type xrep_Type = new xrep_type();

@@ -21,16 +21,16 @@ namespace evrario.classes.reports
         /// </summary>
         private string getClass(XFactor factor)
         {
-            string tmp = "-";
+            string result = "-";
             if(util.Val(factor.WorkingConditions)>util.Val(factor.WorkingConditionsPPE))
             {
-                tmp = factor.WorkingConditions;
+                result = factor.WorkingConditions;
             }
             else
             {
-                tmp = factor.WorkingConditionsPPE;
+                result = factor.WorkingConditionsPPE;
             }
-            return tmp;
+            return result;
         }
 
         /// <summary>
@@ -38,16 +38,16 @@ namespace evrario.classes.reports
         /// </summary>
         private string getClassEx(XWorkPlaceAttested rm)
         {
-            string tmp = "-";
+            string result = "-";
             if (util.Val(rm.WorkingConditions) > util.Val(rm.WorkingConditionsPPE))
             {
-                tmp = rm.WorkingConditions;
+                result = rm.WorkingConditions;
             }
             else
             {
-                tmp = rm.WorkingConditionsPPE;
+                result = rm.WorkingConditionsPPE;
             }
-            return tmp;
+            return result;
         }
 
         /// <summary>
@@ -55,12 +55,12 @@ namespace evrario.classes.reports
         /// </summary>
         private string getYesNo(int param)
         {
-            string tmp = "Нет";
+            string result = "Нет";
             if(param == 1)
             {
-                tmp = "Да";
+                result = "Да";
             }
-            return tmp;
+            return result;
         }
 
         public void fill_data(XAttestation Attestation)
@@ -117,7 +117,6 @@ namespace evrario.classes.reports
                 }
             }
 
-            string num;
             List<string> nums;
             xrep_doc_rm find_rm;
             // A similar workplace copies its class, compensations and factors from an attested row
@@ -125,8 +124,7 @@ namespace evrario.classes.reports
             // found, the workplace is left out of the report.
             foreach (XSimilarWorkPlace rm in Attestation.Enterprise.WorkPlaces.SimilarWorkPlaces.RMs)
             {
-                num = rm.Id;
-                nums = Attestation.Enterprise.AnalGroups.FindAnalRMNums2(num);
+                nums = Attestation.Enterprise.AnalGroups.FindAnalRMNums2(rm.Id);
                 find_rm = rm_data.FindRM_ID(nums);
                 if(find_rm != null)
                 {

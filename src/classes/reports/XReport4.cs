@@ -38,33 +38,33 @@ namespace evrario.classes.reports {
             fill_data_helper( Attestation, "descendant-or-self::WorkerForMeasurement", "Персонал" );
         }
 
-        private void fill_data_helper( XAttestation Attestation, string xsl_tag, string header_name ) {
+        private void fill_data_helper( XAttestation Attestation, string xpath, string header_name ) {
             ObservableCollection<xrep_doc_data2> data = new ObservableCollection<xrep_doc_data2>();
             ObservableCollection<xrep_doc_data2> data2 = new ObservableCollection<xrep_doc_data2>();
 
             foreach (XWorkPlaceAttested RM in Attestation.Enterprise.WorkPlaces.WorkPlacesAttested.RMs) {
                 foreach (XFactor RM_Factor in RM.Conditions.factors) {
                     if (RM_Factor.WorkingConditions != "-") {
-                        foreach (XElement TM in RM_Factor.getXML.XPathSelectElements( xsl_tag )) {
-                            xrep_doc_data2 __data = new xrep_doc_data2();
-                            __data.date = get_date( TM, RM_Factor.getXML.Parent );
-                            __data.fac_name = util.replace_chars( RM_Factor.Caption );
-                            string find_str = TM.Attribute( "Name" ).Value;
+                        foreach (XElement TM in RM_Factor.getXML.XPathSelectElements( xpath )) {
+                            xrep_doc_data2 row = new xrep_doc_data2();
+                            row.date = get_date( TM, RM_Factor.getXML.Parent );
+                            row.fac_name = util.replace_chars( RM_Factor.Caption );
+                            string name = TM.Attribute( "Name" ).Value;
                             if (TM.Name == "WorkerForMeasurement") {
                                 XWorker worker = Attestation.AttestationOrganization.get_WorkerById( TM.Attribute( "Id" ).Value );
                                 if (worker != null)
-                                    find_str = worker.Name.fio;
+                                    name = worker.Name.fio;
                             }
-                            __data.any_data = util.replace_chars( find_str );
-                            if (!data.Contains( __data ))
-                                data.Add( __data );
+                            row.any_data = util.replace_chars( name );
+                            if (!data.Contains( row ))
+                                data.Add( row );
                         }
                     }
                 }
             }
 
-            foreach (xrep_doc_data2 __data in data.Select( m => new xrep_doc_data2 { date = m.date, fac_name = "", any_data = m.any_data } ).Distinct())
-                data2.Add( __data );
+            foreach (xrep_doc_data2 row in data.Select( m => new xrep_doc_data2 { date = m.date, fac_name = "", any_data = m.any_data } ).Distinct())
+                data2.Add( row );
 
             xrep_type2 xrep_Type = new xrep_type2();
             xrep_Type.Name = header_name + " (Дата - Фактор - Наименование)";

@@ -1777,7 +1777,7 @@ namespace evrario.classes.reports
         /// </summary>
         void fill_laser(string izl_name, List<XRadiation> Irradiations, string rm_num, string rm_name)
         {
-            foreach (XRadiation items in Irradiations)
+            foreach (XRadiation irradiation in Irradiations)
             {
                 xrep_doc_data5 data = new xrep_doc_data5();
                 data.rm_num = rm_num;
@@ -1786,18 +1786,18 @@ namespace evrario.classes.reports
 
                 // Energy takes precedence. Power is reported only when EnergyValue is null, and
                 // then the unit in the label changes from Дж to Вт.
-                if (items.EnergyValue != null)
+                if (irradiation.EnergyValue != null)
                 {
                     data.param = "Энергия лазерного излучения (" + izl_name + "), Дж";
-                    data.value = items.EnergyValue;
+                    data.value = irradiation.EnergyValue;
                 }
                 else
                 {
                     data.param = "Мощность лазерного излучения (" + izl_name + "), Вт";
-                    data.value = items.PowerValue;
+                    data.value = irradiation.PowerValue;
                 }
 
-                data.zone = items.MeasuringPlaceName;
+                data.zone = irradiation.MeasuringPlaceName;
                 izm_data.Add(data);
             }
         }
@@ -1834,9 +1834,7 @@ namespace evrario.classes.reports
         /// </summary>
         private string GetDate(XElement elt)
         {
-            string r = "-";
-
-            return r;
+            return "-";
         }
     }
 }

@@ -18,13 +18,13 @@ namespace evrario.classes.reports
         {
             xrep_doc_rm o = null;
             // The dictionary is rebuilt on every call, so a lookup costs a pass over all of data.
-            var res = data.ToDictionary(m => m.rm_num);
+            var by_rm_num = data.ToDictionary(m => m.rm_num);
 
             foreach (var id in ids)
 	        {
                 // On a miss TryGetValue sets o back to null, so a hit on an earlier id is never
                 // carried past this point.
-                res.TryGetValue(id, out o);
+                by_rm_num.TryGetValue(id, out o);
                 if (o != null)
 	            {
                     return o;
@@ -51,7 +51,7 @@ namespace evrario.classes.reports
                 
                 foreach (var filter in filters)
                 {
-                    if (filter.IsEnabled == true)
+                    if (filter.IsEnabled)
                     {
                         // Filters are matched by exact name, so these strings must stay identical
                         // to those set in init_filters. A filter with any other name is skipped,

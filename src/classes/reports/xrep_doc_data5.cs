@@ -26,8 +26,7 @@ namespace evrario.classes.reports
         [DisplayName("Значение")]
         public string value { get; set; } // //Фактическое значение
         /// <summary>
-        /// Unlike the other fields, this one has no inline description; it holds the factor name
-        /// shown in its own column.
+        /// Factor name, shown in its own column.
         /// </summary>
         [DisplayName("Фактор")]        
         public string fac_name { get; set; }
