@@ -46,9 +46,9 @@ namespace evrario.classes
             
             foreach (XElement elt in elt_com.Elements())
             {
-                string sKod2 = elt.Name.ToString();
+                string elt_name = elt.Name.ToString();
 
-                switch (sKod2)
+                switch (elt_name)
                 {
                     case "Kod":
                         Kod = elt.Value;

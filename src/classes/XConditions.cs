@@ -40,47 +40,47 @@ namespace evrario.classes
         {
             foreach (XElement elt in elt_com.Elements())
             {
-                string sKod2 = elt.Name.ToString();
+                string elt_name = elt.Name.ToString();
 
-                if (sKod2 == "AirGasHighPressureSpecificity")
+                if (elt_name == "AirGasHighPressureSpecificity")
                 {
-                    XFactor1102 f17 = new XFactor1102();
-                    factors.Add(f17);
-                    f17.load_kut2(elt);
-                    f17.Action = "Просмотр";
+                    XFactor1102 high_pressure = new XFactor1102();
+                    factors.Add(high_pressure);
+                    high_pressure.load_kut2(elt);
+                    high_pressure.Action = "Просмотр";
                 }
 
-                if (sKod2 == "DiverAndCaissonSpecificity")
+                if (elt_name == "DiverAndCaissonSpecificity")
                 {
                     foreach (XElement elt2 in elt.Elements())
                     {
-                        string sKod = elt2.Name.ToString();
+                        string child_name = elt2.Name.ToString();
 
-                        if (sKod == "DiverSpecificity")
+                        if (child_name == "DiverSpecificity")
                         {
-                            XFactor1096 f16d = new XFactor1096(1);
-                            factors.Add(f16d);
-                            f16d.load_kut2(elt2);
-                            f16d.Action = "Просмотр";
+                            XFactor1096 diver = new XFactor1096(1);
+                            factors.Add(diver);
+                            diver.load_kut2(elt2);
+                            diver.Action = "Просмотр";
                         }
 
-                        if (sKod == "CaissonSpecificity")
+                        if (child_name == "CaissonSpecificity")
                         {
-                            XFactor1096 f16c = new XFactor1096(2);
-                            factors.Add(f16c);
-                            f16c.load_kut2(elt2);
-                            f16c.Action = "Просмотр";
+                            XFactor1096 caisson = new XFactor1096(2);
+                            factors.Add(caisson);
+                            caisson.load_kut2(elt2);
+                            caisson.Action = "Просмотр";
                         }
                     }
                 }
 
-                // New factor objects have their own Name; if it matches sKod2 they also get
+                // New factor objects have their own Name; if it matches elt_name they also get
                 // load_kut after load_kut2.
-                foreach (XFactor ff in factors)
+                foreach (XFactor factor in factors)
                 {
-                    if (sKod2 == ff.Name)
+                    if (elt_name == factor.Name)
                     {
-                        ff.load_kut(elt);
+                        factor.load_kut(elt);
                     }
                 }
 

@@ -146,7 +146,7 @@ namespace evrario.classes
         {
             Experts = new List<XWorker>();
 
-            string w_id1;
+            string expert_id;
             string what;
             foreach (XElement elt in elt_com.Elements())
             {
@@ -155,12 +155,12 @@ namespace evrario.classes
                 {
                     case "Expert": 
                         // Element without an Id attribute gives null here and is skipped.
-                        w_id1 = GetEltId(elt);
-                        if (w_id1 != null)
+                        expert_id = GetEltId(elt);
+                        if (expert_id != null)
                         {
-                            XWorker work1 = util.Attestation.AttestationOrganization.get_WorkerById(w_id1);
-                            if (work1 != null)
-                                Experts.Add(work1);
+                            XWorker expert = util.Attestation.AttestationOrganization.get_WorkerById(expert_id);
+                            if (expert != null)
+                                Experts.Add(expert);
                         }
                         break;
                 }
@@ -191,7 +191,7 @@ namespace evrario.classes
             Paragraph para = new Paragraph();
             para.FontWeight = System.Windows.FontWeights.Bold;
             para.TextAlignment = System.Windows.TextAlignment.Center;
-            para.FontSize = (double)FontHeaderSize;
+            para.FontSize = FontHeaderSize;
             para.Inlines.Add(new Run("Функционал пока недоступен!"));
             doc.Blocks.Add(para);
             return doc;
@@ -205,14 +205,11 @@ namespace evrario.classes
         {
             if (Experts.Count > 0)
             {
-                string par1 = "Эксперты, проводившие оценку факторов:";
-                util.AddParagraph(doc, par1, 14, System.Windows.TextAlignment.Left, System.Windows.FontWeights.Bold);
+                util.AddParagraph(doc, "Эксперты, проводившие оценку факторов:", 14, System.Windows.TextAlignment.Left, System.Windows.FontWeights.Bold);
 
-                string par2;
-                foreach (XWorker work1 in Experts)
+                foreach (XWorker expert in Experts)
                 {
-                    par2 = work1.Position + " - " + work1.Name.fio;
-                    util.AddParagraph(doc, par2, 14, System.Windows.TextAlignment.Left, System.Windows.FontWeights.Normal);
+                    util.AddParagraph(doc, expert.Position + " - " + expert.Name.fio, 14, System.Windows.TextAlignment.Left, System.Windows.FontWeights.Normal);
                 }
             }
 
@@ -222,8 +219,7 @@ namespace evrario.classes
 
         private void AddProtocolInfo(FlowDocument doc)
         {
-            string par1 = "Сведения предоставлены на основе протокола №: " + Protocol;
-            util.AddParagraph(doc, par1, 14, System.Windows.TextAlignment.Left, System.Windows.FontWeights.Normal);
+            util.AddParagraph(doc, "Сведения предоставлены на основе протокола №: " + Protocol, 14, System.Windows.TextAlignment.Left, System.Windows.FontWeights.Normal);
         }
     }
 
@@ -270,7 +266,7 @@ namespace evrario.classes
             XElement nativeElt = cur_tag;
             load_gen_data(nativeElt);
             string what;
-            XMeasuringPlaceF4 m_place1;
+            XMeasuringPlaceF4 m_place;
             foreach (XElement elt in nativeElt.Elements())
             {
                 what = elt.Name.ToString();
@@ -294,11 +290,11 @@ namespace evrario.classes
                     // into the button Tag, and Zone_Click uses it to find the place again.
                     case "MeasuringPlace":
                         i++;
-                        m_place1 = new XMeasuringPlaceF4();
-                        m_place1.load(elt);
-                        m_place1.Id = i;
-                        MeasuringPlaces.Add(m_place1);
-                        AllMeasuringPlaces.Add(i, m_place1);
+                        m_place = new XMeasuringPlaceF4();
+                        m_place.load(elt);
+                        m_place.Id = i;
+                        MeasuringPlaces.Add(m_place);
+                        AllMeasuringPlaces.Add(i, m_place);
                         break;
                 }
             }            
@@ -323,13 +319,13 @@ namespace evrario.classes
             if (btn != null)
             {
                 int Id = (int)btn.Tag;
-                XMeasuringPlaceF4 m_place1 = GetMeasuringPlaceById(Id);
-                if (m_place1 != null)
+                XMeasuringPlaceF4 m_place = GetMeasuringPlaceById(Id);
+                if (m_place != null)
                 {
-                    si_pers_frm spt1 = new si_pers_frm();
-                    spt1.si_grid.ItemsSource = m_place1.MeasuringTools;
-                    spt1.pers_grid.ItemsSource = m_place1.Workers;
-                    spt1.ShowDialog();
+                    si_pers_frm frm = new si_pers_frm();
+                    frm.si_grid.ItemsSource = m_place.MeasuringTools;
+                    frm.pers_grid.ItemsSource = m_place.Workers;
+                    frm.ShowDialog();
                 }
             }
         }
@@ -395,15 +391,15 @@ namespace evrario.classes
 
 
             TableRow row;
-            foreach (XMeasuringPlaceF4 m_place1 in MeasuringPlaces)
+            foreach (XMeasuringPlaceF4 m_place in MeasuringPlaces)
             {
                 row = util.AddTableRow(tbl);
                 row.FontWeight = System.Windows.FontWeights.Bold;
-                util.AddCell(row, System.Windows.TextAlignment.Center, m_place1.Name, false);
-                util.AddCell(row, System.Windows.TextAlignment.Center, m_place1.Date, false);
-                util.AddCell(row, System.Windows.TextAlignment.Center, m_place1.Value, false);
-                util.AddCell(row, System.Windows.TextAlignment.Center, util.get_procent_from_duration(m_place1.Duration), false);
-                util.AddButtonCell(row, new System.Windows.RoutedEventHandler(Zone_Click), m_place1.Id, "СИ/Персонал");           
+                util.AddCell(row, System.Windows.TextAlignment.Center, m_place.Name, false);
+                util.AddCell(row, System.Windows.TextAlignment.Center, m_place.Date, false);
+                util.AddCell(row, System.Windows.TextAlignment.Center, m_place.Value, false);
+                util.AddCell(row, System.Windows.TextAlignment.Center, util.get_procent_from_duration(m_place.Duration), false);
+                util.AddButtonCell(row, new System.Windows.RoutedEventHandler(Zone_Click), m_place.Id, "СИ/Персонал");           
             } 
 
             row = util.AddTableRow(tbl);
@@ -533,10 +529,10 @@ namespace evrario.classes
         private string GetHHMMDate(string FullDate)
         {
             string date = FullDate.Substring(0, 10);
-            string hhss_time = FullDate.Substring(11, 5);
+            string hhmm_time = FullDate.Substring(11, 5);
             
-            if (hhss_time != "00:00")
-                date += " " + hhss_time;
+            if (hhmm_time != "00:00")
+                date += " " + hhmm_time;
             
             return date;
         }
@@ -716,7 +712,7 @@ namespace evrario.classes
             }
         }
 
-        public XMeasuringDataF4 GetMeasuringPlaceById(int Id)
+        public XMeasuringDataF4 GetMeasuringDataById(int Id)
         {
             XMeasuringDataF4 result = null;
             AllMeasuringData.TryGetValue(Id, out result);
@@ -728,13 +724,13 @@ namespace evrario.classes
             if (btn != null)
             {
                 int Id = (int)btn.Tag;
-                XMeasuringDataF4 m_place1 = GetMeasuringPlaceById(Id);
-                if (m_place1 != null)
+                XMeasuringDataF4 m_data = GetMeasuringDataById(Id);
+                if (m_data != null)
                 {
-                    si_pers_frm spt1 = new si_pers_frm();
-                    spt1.si_grid.ItemsSource = m_place1.MeasuringTools;
-                    spt1.pers_grid.ItemsSource = m_place1.Workers;
-                    spt1.ShowDialog();
+                    si_pers_frm frm = new si_pers_frm();
+                    frm.si_grid.ItemsSource = m_data.MeasuringTools;
+                    frm.pers_grid.ItemsSource = m_data.Workers;
+                    frm.ShowDialog();
                 }
             }
         }
@@ -789,7 +785,7 @@ namespace evrario.classes
 
         public void load(XElement elt_com)
         {
-            int l = 0;
+            int data_id = 0;
             string what;
             XMeasuringDataF4 m_data;
             foreach (XElement elt in elt_com.Elements())
@@ -817,9 +813,9 @@ namespace evrario.classes
                         m_data.load(elt);
                         MeasuringDatas.Add(m_data);
 
-                        l++;
-                        m_data.Id = l;
-                        AllMeasuringData.Add(l, m_data);
+                        data_id++;
+                        m_data.Id = data_id;
+                        AllMeasuringData.Add(data_id, m_data);
                         break;
                 }
             }
@@ -840,10 +836,10 @@ namespace evrario.classes
                 XMeasuringDataF4 m_data = GetMeasuringDataById(Id);
                 if (m_data != null)
                 {
-                    si_pers_frm spt1 = new si_pers_frm();
-                    spt1.si_grid.ItemsSource = m_data.MeasuringTools;
-                    spt1.pers_grid.ItemsSource = m_data.Workers;
-                    spt1.ShowDialog();
+                    si_pers_frm frm = new si_pers_frm();
+                    frm.si_grid.ItemsSource = m_data.MeasuringTools;
+                    frm.pers_grid.ItemsSource = m_data.Workers;
+                    frm.ShowDialog();
                 }
             }
         }
@@ -890,8 +886,8 @@ namespace evrario.classes
         public string GetOperationDurations()
         {
             string result = "";
-            foreach (string str_inf in OperationDurations)
-                result = result == "" ? str_inf : result + "; " + str_inf;
+            foreach (string duration in OperationDurations)
+                result = result == "" ? duration : result + "; " + duration;
             
             return result;
         }
@@ -956,11 +952,11 @@ namespace evrario.classes
 
         public void load(XElement elt_com)
         {
-            string si_id1;
+            string ref_id;
             string what;
             
-            XWorker work1;
-            XMeasuringTool w_tool1;
+            XWorker worker;
+            XMeasuringTool tool;
 
             foreach (XElement elt in elt_com.Elements())
             {
@@ -968,33 +964,33 @@ namespace evrario.classes
                 switch (what)
                 {
                     case "WorkerForMeasurement":
-                        si_id1 = GetEltId(elt);
-                        if (si_id1 != null)
+                        ref_id = GetEltId(elt);
+                        if (ref_id != null)
                         {
-                            work1 = util.Attestation.AttestationOrganization.get_WorkerById(si_id1);
-                            if (work1 != null)
-                                Workers.Add(work1);
+                            worker = util.Attestation.AttestationOrganization.get_WorkerById(ref_id);
+                            if (worker != null)
+                                Workers.Add(worker);
                         }
                         break;
 
                     case "MeasuringTool":
-                        si_id1 = GetEltId(elt);
-                        if (si_id1 != null)
+                        ref_id = GetEltId(elt);
+                        if (ref_id != null)
                         {
                             //Поиск по всем лабораториям
-                            w_tool1 = util.Attestation.AttestationOrganization.Laboratory.get_SIById(si_id1);
-                            if (w_tool1 == null)
+                            tool = util.Attestation.AttestationOrganization.Laboratory.get_SIById(ref_id);
+                            if (tool == null)
                             {
-                                foreach (XLaboratory lab1 in util.Attestation.OuterLaboratories)
+                                foreach (XLaboratory lab in util.Attestation.OuterLaboratories)
                                 {
-                                    w_tool1 = lab1.get_SIById(si_id1);
-                                    if (w_tool1 != null)                                    
+                                    tool = lab.get_SIById(ref_id);
+                                    if (tool != null)                                    
                                         break;                                    
                                 }
                             }
 
-                            if (w_tool1 != null)                            
-                                MeasuringTools.Add(w_tool1);
+                            if (tool != null)                            
+                                MeasuringTools.Add(tool);
                         }
                         break;
                 }

@@ -49,15 +49,15 @@ namespace evrario.classes
             
             foreach (XElement elt in elt_com.Elements())
             {
-                string sKod2 = elt.Name.ToString();
+                string elt_name = elt.Name.ToString();
 
                 // Only these three element names become agents; the name is kept as the agent
                 // type, which later decides between the enzyme and the chemical dictionary.
-                if (sKod2 == "ChemicalAgent" | sKod2 == "ChemicalAgentNoNormValue" | sKod2 == "Enzyme" )
+                if (elt_name == "ChemicalAgent" | elt_name == "ChemicalAgentNoNormValue" | elt_name == "Enzyme" )
                 {
                     XChemicalAgent ChemicalAgent = new XChemicalAgent();
                     ChemicalAgents.Add(ChemicalAgent);
-                    ChemicalAgent.load(elt, sKod2);  
+                    ChemicalAgent.load(elt, elt_name);  
                 }         
             }
 
@@ -107,39 +107,39 @@ namespace evrario.classes
             util.AddParagraph(fd, Caption, FontHeaderSize, TextAlignment.Center, FontWeights.Bold);
             StringReader txt_xaml = new StringReader(Properties.Resources.tabl_him);
             XmlReader xml_reader = XmlReader.Create(txt_xaml);
-            Table table = (Table)System.Windows.Markup.XamlReader.Load(xml_reader);
+            Table table = (Table)XamlReader.Load(xml_reader);
             fd.Blocks.Add(table);
-            int step1 = 0;
+            int agent_number = 0;
 
             foreach (XChemicalAgent XChemAg in ChemicalAgents)
             {
-                step1 += 1;
+                agent_number += 1;
                 TableRow  tr = util.AddTableRow(table);
 
                 tr.FontWeight = FontWeights.Bold;
                 
-                util.AddCell(tr, TextAlignment.Center, step1.ToString(), false);
+                util.AddCell(tr, TextAlignment.Center, agent_number.ToString(), false);
 
                 // Falls back to the raw code when the dictionary has no entry, so the row is never
                 // left empty.
-                string con_name = XChemAg.Kod;
+                string agent_name = XChemAg.Kod;
                 if (XChemAg.type == "Enzyme")
                 {
                     matter Enzyme = util.Dictionary.get_enzyme(XChemAg.Kod);
                     if (Enzyme != null)
                     {
-                        con_name = Enzyme.Name;
+                        agent_name = Enzyme.Name;
                     }
                 }else
                 {
                     matter Him = util.Dictionary.get_him(XChemAg.Kod);
                     if( Him != null)
                     {
-                        con_name = Him.Name;
+                        agent_name = Him.Name;
                     }
                 }
 
-                util.AddCell(tr, TextAlignment.Left, con_name, false);
+                util.AddCell(tr, TextAlignment.Left, agent_name, false);
                 util.AddCell(tr, TextAlignment.Center, "", false);
 
                 string conMax = XChemAg.ConcentrationMax;
@@ -148,9 +148,9 @@ namespace evrario.classes
                 if (XChemAg.ConcentrationAvg != "-") conMax = conMax + "/" + XChemAg.ConcentrationAvg;
                 util.AddCell(tr, TextAlignment.Center, conMax, false);
 
-                string NormValue = XChemAg.NormValueMax;
-                if (XChemAg.NormValueAvg != "-") NormValue = NormValue + "/" + XChemAg.NormValueAvg;
-                util.AddCell(tr, TextAlignment.Center, NormValue, false);
+                string norm_value = XChemAg.NormValueMax;
+                if (XChemAg.NormValueAvg != "-") norm_value = norm_value + "/" + XChemAg.NormValueAvg;
+                util.AddCell(tr, TextAlignment.Center, norm_value, false);
                 util.AddCell(tr, TextAlignment.Center, "", false);
                 util.AddCell(tr, TextAlignment.Center, XChemAg.WorkingConditions, false);
 
@@ -178,11 +178,9 @@ namespace evrario.classes
                     if (md.ConcentrationMax != md.ConcentrationAvg && md.ConcentrationAvg != "-") m_conMax = m_conMax + "/" + md.ConcentrationAvg;
                     util.AddCell(tr, TextAlignment.Center, m_conMax,  false);
                     // Places repeat the agent's norm value; places have no norm of their own.
-                    util.AddCell(tr, TextAlignment.Center, NormValue,  false);
+                    util.AddCell(tr, TextAlignment.Center, norm_value,  false);
 
-                    var ProcentWorkTime = util.get_procent_from_duration(md.Duration);
-
-                    util.AddCell(tr, TextAlignment.Center, ProcentWorkTime, false);
+                    util.AddCell(tr, TextAlignment.Center, util.get_procent_from_duration(md.Duration), false);
                     util.AddCell(tr, TextAlignment.Center, "", false);
 
                     // Places without a protocol number offer the tools and staff; places with one

@@ -87,25 +87,25 @@ namespace evrario.classes
         /// </summary>
         public override FlowDocument getXAML()
         {
-            XRadiationDose.i = 0;
+            XRadiationDose.row_number = 0;
             FlowDocument doc = new FlowDocument();
             doc.Background = Brushes.White;//получаем общий документ
             util.AddParagraph(doc, Caption, FontHeaderSize, TextAlignment.Center, FontWeights.Bold);//добавляем заголовок
 
-            Table tyag_table = util.ReadTable(Properties.Resources.tabl_emp_itog);
-            doc.Blocks.Add(tyag_table);//добавляем в документ итоговую таблицу
+            Table summary_table = util.ReadTable(Properties.Resources.tabl_emp_itog);
+            doc.Blocks.Add(summary_table);//добавляем в документ итоговую таблицу
 
-            TableRow tyag_row1 = util.AddTableRow(tyag_table);
-            tyag_row1.FontWeight = FontWeights.Bold;
-            String ggcaption = "Ионизирующее излучение";
+            TableRow summary_row = util.AddTableRow(summary_table);
+            summary_row.FontWeight = FontWeights.Bold;
+            String group_caption = "Ионизирующее излучение";
             // Only the value "0" means group A; any other value, including null or an empty one,
             // prints group B.
             if (StaffGroup == "0")
-                ggcaption += " (Персонал группы А)";
+                group_caption += " (Персонал группы А)";
             else
-                ggcaption += " (Персонал группы Б)";
-            util.AddCell(tyag_row1, TextAlignment.Center, ggcaption, false);
-            util.AddCell(tyag_row1, TextAlignment.Center, this.WorkingConditions, false);
+                group_caption += " (Персонал группы Б)";
+            util.AddCell(summary_row, TextAlignment.Center, group_caption, false);
+            util.AddCell(summary_row, TextAlignment.Center, this.WorkingConditions, false);
 
             util.AddParagraph(doc, "Результаты измерения", 14, TextAlignment.Center, FontWeights.Bold);//добавляем заголовок
             //Таблица доз облучения

@@ -74,7 +74,7 @@ namespace evrario.classes
         }
         private XMeasuringPlace GetMeasuringPlaceById(int Id)
         {
-            XMeasuringPlace mp=null;;
+            XMeasuringPlace mp=null;
             this.AllMeasuringPlaces.TryGetValue(Id, out mp);
             return mp;
         }        
@@ -87,41 +87,40 @@ namespace evrario.classes
             //Таблица аэрозолей
             StringReader table_reader = new StringReader(Properties.Resources.tabl_apfd);
             XmlReader xml_reader = XmlReader.Create(table_reader);
-            Table tyag_table = (Table)XamlReader.Load(xml_reader);
-            doc.Blocks.Add(tyag_table);//добавляем в документ таблицу аэрозолей
+            Table aerosol_table = (Table)XamlReader.Load(xml_reader);
+            doc.Blocks.Add(aerosol_table);//добавляем в документ таблицу аэрозолей
 
             //Пробегаемся по всем аэрозолям, добавляя их в таблицу
             int num_counter = 0;
-            foreach (XChemicalAgent f in this.ChemicalAgents)
+            foreach (XChemicalAgent agent in this.ChemicalAgents)
             {               
                 num_counter++;
-                TableRow r = util.AddTableRow(tyag_table);//создаем новую строку таблицы
+                TableRow r = util.AddTableRow(aerosol_table);//создаем новую строку таблицы
                 //печатаем список
                 r.FontWeight = FontWeights.Bold;
                 util.AddCell(r, TextAlignment.Center, num_counter.ToString(), false);
-                String aerf_name = f.Kod;
+                String aerf_name = agent.Kod;
                 // Falls back to the raw code when the dictionary has no entry for it.
-                matter mt = util.Dictionary.get_him(f.Kod);
+                matter mt = util.Dictionary.get_him(agent.Kod);
                 if (mt != null)
                 {
                     aerf_name = mt.Name;
                 }
                 util.AddCell(r, TextAlignment.Left, aerf_name, false);
                 util.AddCell(r, TextAlignment.Center, "", false);
-                String ap_mes_value = f.ConcentrationAvg;
-                util.AddCell(r, TextAlignment.Center, ap_mes_value, false);
+                util.AddCell(r, TextAlignment.Center, agent.ConcentrationAvg, false);
                                                 
-                String norm_value = f.NormValueAvg;                        
+                String norm_value = agent.NormValueAvg;                        
                 util.AddCell(r, TextAlignment.Center, norm_value, false);
 
                 util.AddCell(r, TextAlignment.Center, "", false);
-                util.AddCell(r, TextAlignment.Center, f.WorkingConditions, false);
-                util.AddButtonCell(r, Matter_Click, f, "НД");
+                util.AddCell(r, TextAlignment.Center, agent.WorkingConditions, false);
+                util.AddButtonCell(r, Matter_Click, agent, "НД");
 
                 //Добавляем ТП, где присутствует данный аэрозоль
-                foreach (XMeasuringPlaceF1 zone in f.MeasuringPlaces)
+                foreach (XMeasuringPlaceF1 zone in agent.MeasuringPlaces)
                 {
-                    r = util.AddTableRow(tyag_table);//создаем новую строку таблицы                    
+                    r = util.AddTableRow(aerosol_table);//создаем новую строку таблицы                    
                     util.AddCell(r, TextAlignment.Center, "", false);
                     String tp_name = zone.Name;
                     // The conditions line is added only when the air temperature is not "-".
@@ -134,12 +133,10 @@ namespace evrario.classes
                    
                     util.AddCell(r, TextAlignment.Left, tp_name, false);
                     util.AddCell(r, TextAlignment.Center, zone.Date, false);
-                    String c_value=zone.ConcentrationAvg;                        
-                    util.AddCell(r, TextAlignment.Center, c_value, false);
+                    util.AddCell(r, TextAlignment.Center, zone.ConcentrationAvg, false);
                     // Each place row repeats the agent's average norm.
                     util.AddCell(r, TextAlignment.Center, norm_value, false);
-                    String procent_of_time = util.get_procent_from_duration(zone.Duration);
-                    util.AddCell(r, TextAlignment.Center, procent_of_time, false);
+                    util.AddCell(r, TextAlignment.Center, util.get_procent_from_duration(zone.Duration), false);
                     util.AddCell(r, TextAlignment.Center, "", false);
                     // An empty protocol shows the instruments and staff button; any other value,
                     // null included, gets the details button.

@@ -135,8 +135,8 @@ namespace evrario.classes
             Button button = (Button)sender;
             if (button == null) return;
             // The unboxing cast requires the Tag to hold the int stored by AddButtonCell.
-            int en_index = (int)button.Tag;
-            XMeasuringPlaceF4 zone = GetMeasuringPlaceById(en_index);
+            int id = (int)button.Tag;
+            XMeasuringPlaceF4 zone = GetMeasuringPlaceById(id);
             if (zone != null)
             {
                 si_pers_frm spf = new si_pers_frm();
@@ -171,12 +171,12 @@ namespace evrario.classes
             // SoundPressureOctave children, keeping their order.
             base.load(elt_com);
             //общие данные по замеру
-            string octaveName;
+            string elt_name;
             XSoundPressureOctave octave;
             foreach (XElement el in elt_com.Elements())
             {
-                octaveName = el.Name.ToString();
-                if (octaveName == "SoundPressureOctave")
+                elt_name = el.Name.ToString();
+                if (elt_name == "SoundPressureOctave")
                 {
                     octave = new XSoundPressureOctave();
                     octave.load(el);
@@ -196,11 +196,11 @@ namespace evrario.classes
         /// </summary>
         public void load(XElement elt_com)
         {
-            string equip_elt_name;
+            string elt_name;
             foreach (XElement el in elt_com.Elements())
             {
-                equip_elt_name = el.Name.ToString();
-                switch (equip_elt_name)
+                elt_name = el.Name.ToString();
+                switch (elt_name)
                 {
                     case "Octave":
                         this.Octave = el.Value;

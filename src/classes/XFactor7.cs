@@ -39,14 +39,14 @@ namespace evrario.classes
             MeasuringPlaces = new List<XMeasuringPlaceF7>();
             AllMeasuringPlaces = new Dictionary<int, XMeasuringPlaceF7>();
             int iMP = 0;
-            XElement myFactorX = cur_tag;
-            load_gen_data(myFactorX);
-            String s;
+            XElement elt_com = cur_tag;
+            load_gen_data(elt_com);
+            String elt_name;
             XMeasuringPlaceF7 mp;
-            foreach (var item in myFactorX.Elements())
+            foreach (var item in elt_com.Elements())
             {
-                s = item.Name.ToString();
-                switch (s)
+                elt_name = item.Name.ToString();
+                switch (elt_name)
                 {
                     case "ValueX":
                         ValueX = item.Value;
@@ -82,7 +82,7 @@ namespace evrario.classes
         public override FlowDocument getXAML()
         {
             FlowDocument doc = new FlowDocument();
-            doc.Background = System.Windows.Media.Brushes.White;
+            doc.Background = Brushes.White;
             util.AddParagraph(doc, Caption, FontHeaderSize, TextAlignment.Center, FontWeights.Bold);
             Table tab;
             // Overall vibration (factor 8) has its own summary template with separate XY and Z
@@ -115,13 +115,13 @@ namespace evrario.classes
             //форма с описанием зон
             Table tab2 = util.ReadTable(evrario.Properties.Resources.tabl_vibr7);
             doc.Blocks.Add(tab2);
-            int cc = 0;
+            int row_number = 0;
             foreach (var item in MeasuringPlaces)
             {
                 // Numbering column restarts at 1 for each document.
-                cc++;
+                row_number++;
                 tr = util.AddTableRow(tab2);
-                util.AddCell(tr, TextAlignment.Center, cc.ToString(), false);
+                util.AddCell(tr, TextAlignment.Center, row_number.ToString(), false);
                 util.AddCell(tr, TextAlignment.Center, item.Name, false);
                 util.AddCell(tr, TextAlignment.Center, item.Date, false);
                 util.AddCell(tr, TextAlignment.Center, item.ValueX, false);

@@ -22,12 +22,9 @@ namespace evrario.classes
 		private string _Duration;
 		public string Duration
 		{ get { return _Duration; } set { _Duration = value; } }
-		private string _Source;
-		/// <summary>
-		/// The XML element is FactorSource, though the field is _Source.
-		/// </summary>
+		private string _FactorSource;
 		public string FactorSource
-		{ get { return _Source; } set { _Source = value; } }
+		{ get { return _FactorSource; } set { _FactorSource = value; } }
 
 		/// <summary>
 		/// Hides rather than overrides the base load, so it runs only when called through an

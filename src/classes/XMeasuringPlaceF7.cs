@@ -31,34 +31,34 @@ namespace evrario.classes
         public void load(XElement elt_com)
         {
             base.load(elt_com);
-            foreach (XElement elt_com_child1 in elt_com.Elements())
+            foreach (XElement elt in elt_com.Elements())
             {
-                string elt_name1 = elt_com_child1.Name.ToString();
-                switch (elt_name1)
+                string elt_name = elt.Name.ToString();
+                switch (elt_name)
                 {
                     case "Name":
-                        Name = elt_com_child1.Value;
+                        Name = elt.Value;
                         break;
                     case "Date":
-                        Date = elt_com_child1.Value;
+                        Date = elt.Value;
                         break;
                     case "TimeBehavior":
-                        TimeBehavior = elt_com_child1.Value;
+                        TimeBehavior = elt.Value;
                         break;
                     case "ValueX":
-                        ValueX = elt_com_child1.Value;
+                        ValueX = elt.Value;
                         break;
                     case "ValueY":
-                        ValueY = elt_com_child1.Value;
+                        ValueY = elt.Value;
                         break;
                     case "ValueZ":
-                        ValueZ = elt_com_child1.Value;
+                        ValueZ = elt.Value;
                         break;
                     case "Duration":
-                        Duration = elt_com_child1.Value;
+                        Duration = elt.Value;
                         break;
                     case "FactorSource":
-                        FactorSource = elt_com_child1.Value;
+                        FactorSource = elt.Value;
                         break;
                 }
             }

@@ -102,7 +102,7 @@ namespace evrario.classes
         /// Static, so the row numbers run on across the doses of one document; XFactor10.getXAML
         /// sets it to 0 first.
         /// </summary>
-        internal static int i = 0;
+        internal static int row_number = 0;
         /// <summary>
         /// Writes a bold summary row, then one row per measuring place, then one row per
         /// radionuclide under each place.
@@ -111,7 +111,7 @@ namespace evrario.classes
         {
             TableRow dose_row1 = util.AddTableRow(table);
             dose_row1.FontWeight = FontWeights.Bold;
-            util.AddCell(dose_row1, TextAlignment.Center, (++i).ToString(), false);
+            util.AddCell(dose_row1, TextAlignment.Center, (++row_number).ToString(), false);
             util.AddCell(dose_row1, TextAlignment.Center, this.Caption, false);
             util.AddCell(dose_row1, TextAlignment.Center, "-", false);
             util.AddCell(dose_row1, TextAlignment.Center, "", false);
