@@ -35,9 +35,8 @@ namespace evrario
             // A fresh list replaces values2, so confirming with nothing ticked stores an empty
             // list rather than keeping earlier choices.
             c.values2 = new List<string>();
-            foreach (var i in filter_lst.Items)
+            foreach (check_cls m in filter_lst.Items)
             {
-                check_cls m = (check_cls)i;
                 if (m.IsEnabled)
                 {
                     c.values2.Add(m.value);

@@ -44,35 +44,35 @@ namespace evrario.Tests
                 using (SpreadsheetDocument doc = SpreadsheetDocument.Open(path, false))
                 {
                     Worksheet sheet = ((WorksheetPart)doc.WorkbookPart.GetPartById("rId1")).Worksheet;
-                    string Cell(string reference)
+                    string CellText(string reference)
                     {
                         Cell c = sheet.Descendants<Cell>().FirstOrDefault(x => x.CellReference == reference);
                         return c == null ? null : c.InnerText;
                     }
 
-                    Assert.Equal("12-Ш", Cell("A4"));
-                    Assert.Equal("Тула", Cell("H4"));
-                    Assert.Equal("Да", Cell("J4"));
-                    Assert.Equal("ООО \"Ромашка\"", Cell("O4"));
-                    Assert.Equal("1027700132195", Cell("P4"));
-                    Assert.Equal("Нет", Cell("U4"));
-                    Assert.Equal("Шумомер", Cell("V4"));
-                    Assert.Equal("Иванов Иван Иванович", Cell("AD4"));
+                    Assert.Equal("12-Ш", CellText("A4"));
+                    Assert.Equal("Тула", CellText("H4"));
+                    Assert.Equal("Да", CellText("J4"));
+                    Assert.Equal("ООО \"Ромашка\"", CellText("O4"));
+                    Assert.Equal("1027700132195", CellText("P4"));
+                    Assert.Equal("Нет", CellText("U4"));
+                    Assert.Equal("Шумомер", CellText("V4"));
+                    Assert.Equal("Иванов Иван Иванович", CellText("AD4"));
                     // Excel wants the cells of a row in ascending column order.
                     string[] columns = sheet.Descendants<Row>().First(r => r.RowIndex == 4).Elements<Cell>().Select(c => c.CellReference.Value.TrimEnd('4')).ToArray();
                     Assert.Equal(columns.OrderBy(c => c.Length).ThenBy(c => c, System.StringComparer.Ordinal), columns);
                     // The second row of a protocol repeats only the number beside its equipment.
-                    Assert.Equal("12-Ш", Cell("A5"));
-                    Assert.Null(Cell("B5"));
-                    Assert.Equal("Люксметр", Cell("V5"));
-                    Assert.Null(Cell("AD5"));
+                    Assert.Equal("12-Ш", CellText("A5"));
+                    Assert.Null(CellText("B5"));
+                    Assert.Equal("Люксметр", CellText("V5"));
+                    Assert.Null(CellText("AD5"));
 
-                    Assert.Equal("13-М", Cell("A6"));
-                    Assert.Equal("Петров П.П.", Cell("S6"));
-                    Assert.Null(Cell("O6"));
-                    Assert.Null(Cell("P6"));
-                    Assert.Equal("Да", Cell("U6"));
-                    Assert.Null(Cell("A7"));
+                    Assert.Equal("13-М", CellText("A6"));
+                    Assert.Equal("Петров П.П.", CellText("S6"));
+                    Assert.Null(CellText("O6"));
+                    Assert.Null(CellText("P6"));
+                    Assert.Equal("Да", CellText("U6"));
+                    Assert.Null(CellText("A7"));
                 }
             }
             finally

@@ -321,9 +321,9 @@ namespace evrario.classes
                         CertificateExpiryDate = ce.Value;
                         break;
                     case "MeasuringTool":
-                        XMeasuringTool miu = new XMeasuringTool();
-                        miu.load(ce);
-                        MeasuringTools.Add(miu);
+                        XMeasuringTool tool = new XMeasuringTool();
+                        tool.load(ce);
+                        MeasuringTools.Add(tool);
                         break;
                     case "AdditionalCertificate":
                         loadAdditionalCertificate(ce);
@@ -391,7 +391,6 @@ namespace evrario.classes
             Id = GetEltId(elt_com);
 
             string name;
-            XMetrologicalProperties metrop;
 
             foreach (XElement ce in elt_com.Elements())
             {
@@ -420,8 +419,7 @@ namespace evrario.classes
                         Brand = ce.Value;
                         break;
                     case "MetrologicalProperties":
-                        metrop = GetMetrologicalProperty(ce);
-                        MetrologicalProperties.Add(metrop);
+                        MetrologicalProperties.Add(GetMetrologicalProperty(ce));
                         break;
                 }
             }

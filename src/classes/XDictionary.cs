@@ -68,29 +68,27 @@ namespace evrario.classes
         }
 
         /// <summary>
-        /// flag picks the target list: 1 apfd, 2 enzyme, 3 rn, and any other value him.
+        /// list_kind picks the target list: 1 apfd, 2 enzyme, 3 rn, and any other value him.
         /// XPathSelectElement gives null when there is no Classifier element, and then the loop
         /// throws.
         /// </summary>
-        public void load(XDocument xdoc, int flag)
+        public void load(XDocument xdoc, int list_kind)
         {
             Dictionary<string, matter> dict = him;
-            if (flag == 1) dict = apfd;
-            if (flag == 2) dict = enzyme;
-            if (flag == 3) dict = rn;
+            if (list_kind == 1) dict = apfd;
+            if (list_kind == 2) dict = enzyme;
+            if (list_kind == 3) dict = rn;
 
-            XElement xel = xdoc.XPathSelectElement("//Classifier");
+            XElement classifier = xdoc.XPathSelectElement("//Classifier");
 
             matter m;
-            foreach (XElement classElement in xel.Elements())
+            foreach (XElement classElement in classifier.Elements())
             {
                 m = new matter();
 
                 foreach (XElement elt in classElement.Elements())
                 {
-                    string sKod = elt.Name.ToString();
-
-                    switch (sKod)
+                    switch (elt.Name.ToString())
                     {
                         case "Kod":
                             m.Kod = elt.Value;

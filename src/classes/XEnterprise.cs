@@ -155,18 +155,18 @@ namespace evrario.classes
                 switch (name)
                 {
                     case "VictimsNumber":
-                        int nv = 0;
+                        int victims = 0;
                         // A missing or non-numeric value leaves 0 rather than throwing, so a
                         // malformed accident still gets added with zero victims.
-                        int.TryParse(ce.Value, out nv);
-                        a.VictimsNumber = nv;
+                        int.TryParse(ce.Value, out victims);
+                        a.VictimsNumber = victims;
                         break;
                     case "Category":
-                        int nc = 0;
+                        int category = 0;
                         // An unparsable category becomes 0, which CategoryName reports as an
                         // unknown category.
-                        int.TryParse(ce.Value, out nc);
-                        a.Category = nc;
+                        int.TryParse(ce.Value, out category);
+                        a.Category = category;
                         break;
                 }
             }
@@ -283,7 +283,7 @@ namespace evrario.classes
     /// </summary>
     class XAnalGroups
     {
-        private Dictionary<string, XAnalGroup> dic = new Dictionary<string, XAnalGroup>();
+        private Dictionary<string, XAnalGroup> group_by_rm_id = new Dictionary<string, XAnalGroup>();
 
         public XAnalGroups()
         {
@@ -302,9 +302,9 @@ namespace evrario.classes
             {
                 foreach(string i in ag.RM_IDs)
                 {                    
-                    if (!dic.ContainsKey(i))
+                    if (!group_by_rm_id.ContainsKey(i))
                     {
-                        dic.Add(i, ag);
+                        group_by_rm_id.Add(i, ag);
                     }
                     else
                     {
@@ -322,7 +322,7 @@ namespace evrario.classes
         {
             string s = "";
             XAnalGroup ag = null;
-            dic.TryGetValue(rm_id, out ag);
+            group_by_rm_id.TryGetValue(rm_id, out ag);
             if (ag != null)
             {
                 foreach (string i in ag.RM_IDs)
@@ -344,7 +344,7 @@ namespace evrario.classes
         {
             List<string> ls = new List<string>();
             XAnalGroup ag = null;
-            dic.TryGetValue(rm_id, out ag);
+            group_by_rm_id.TryGetValue(rm_id, out ag);
             if (ag != null)
             {
                 foreach (string i in ag.RM_IDs)

@@ -23,8 +23,7 @@ namespace evrario.classes
         {
             get
             {
-                string str = FLfio;
-                if (String.IsNullOrEmpty(str)) { return Visibility.Collapsed; }
+                if (String.IsNullOrEmpty(FLfio)) { return Visibility.Collapsed; }
                 return Visibility.Visible;
             }
         }
@@ -48,8 +47,7 @@ namespace evrario.classes
         public string IPfio { get; set; }
         [Newtonsoft.Json.JsonIgnore]
         public Visibility isIPfio { get {
-                string str = IPfio;
-                if (String.IsNullOrEmpty(str)) { return Visibility.Collapsed; }
+                if (String.IsNullOrEmpty(IPfio)) { return Visibility.Collapsed; }
                 return Visibility.Visible;
             }
         }
@@ -63,8 +61,7 @@ namespace evrario.classes
         {
             get
             {
-                string str = alienYL;
-                if (String.IsNullOrEmpty(str)) { return Visibility.Collapsed; }
+                if (String.IsNullOrEmpty(alienYL)) { return Visibility.Collapsed; }
                 return Visibility.Visible;
             }
         }        

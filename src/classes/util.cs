@@ -46,8 +46,7 @@ namespace evrario.classes
 
         public static Table ReadTable(string xaml)
         {
-            StringReader s_reader = new StringReader(xaml);
-            XmlReader reader = XmlReader.Create(s_reader);
+            XmlReader reader = XmlReader.Create(new StringReader(xaml));
             return (Table)System.Windows.Markup.XamlReader.Load(reader);
         }
 
@@ -63,12 +62,12 @@ namespace evrario.classes
         }
 
         /// <summary>
-        /// flag pads the text away from the border, for left-aligned names.
+        /// indent pads the text away from the border, for left-aligned names.
         /// </summary>
-        public static void AddCell(TableRow row, TextAlignment alignment, string text, bool flag = false)
+        public static void AddCell(TableRow row, TextAlignment alignment, string text, bool indent = false)
         {
             TableCell cell = NewCell(row, new Paragraph(new Run(text ?? "")) { TextAlignment = alignment });
-            if (flag)
+            if (indent)
             {
                 cell.Padding = new Thickness(4, 2, 2, 2);
             }

@@ -19,8 +19,6 @@ namespace evrario.classes
         /// </summary>
         public static bool ExportFgis2Loader(string filepath, Xload2fgis load2fgis)
         {
-            bool res = false;
-
             using (var fileStream = new FileStream(filepath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
             {
                 using (var document = SpreadsheetDocument.Open(fileStream, true))
@@ -35,9 +33,8 @@ namespace evrario.classes
                     workBookPart.Workbook.Save();
                     document.Close();
                 }
-                res = true;
             }
-            return res;
+            return true;
         }
 
         private static void fill_rows(Worksheet worksheet, Xload2fgis load2fgis)
@@ -51,22 +48,22 @@ namespace evrario.classes
             foreach (var prot in load2fgis.protocols)
             {
                 bool needAddMainData = true;
-                int maxcounter = 0;
+                int rowCount = 0;
                 if(prot.equipments!=null)
                 {
-                    maxcounter = prot.equipments.Count;
+                    rowCount = prot.equipments.Count;
                 }
                 if (prot.approvedUsers != null)
                 {
-                    if (prot.approvedUsers.Count > maxcounter)
+                    if (prot.approvedUsers.Count > rowCount)
                     {
-                        maxcounter  = prot.approvedUsers.Count;
-                    };
+                        rowCount  = prot.approvedUsers.Count;
+                    }
                 }
                 // One row per equipment item or approved user, whichever list is longer; for 3
                 // devices and 2 users this writes 3 rows. A protocol with neither list writes no
                 // rows at all.
-                for(int i=0; i<maxcounter; i++)
+                for(int i=0; i<rowCount; i++)
                 {
                     row = GetRow(sheetData, rowIndex);
                     // The protocol number is repeated on every row so each equipment or staff row
@@ -102,16 +99,16 @@ namespace evrario.classes
             return row;
         }
 
-        private static void AddEquipData(Xload2fgis_protocol item, int num_equip, Row row, uint rowIndex)
+        private static void AddEquipData(Xload2fgis_protocol item, int index, Row row, uint rowIndex)
         {
             if (item.equipments == null)
                 return;
 
             // The index runs up to the longer of the two lists, so rows past the end of this list
             // leave the equipment columns empty.
-            if(num_equip < item.equipments.Count)
+            if(index < item.equipments.Count)
             {
-                var eq = item.equipments[num_equip];
+                var eq = item.equipments[index];
                 AddCellStr(row, rowIndex, 22, eq.name);
                 AddCellStr(row, rowIndex, 23, eq.factoryNumber);
                 AddCellStr(row, rowIndex, 24, eq.inventoryNumber);
@@ -119,14 +116,14 @@ namespace evrario.classes
             }
         }
 
-        private static void AddPersData(Xload2fgis_protocol item, int num_person, Row row, uint rowIndex)
+        private static void AddPersData(Xload2fgis_protocol item, int index, Row row, uint rowIndex)
         {
             if (item.approvedUsers == null)
                 return;
 
-            if (num_person < item.approvedUsers.Count)
+            if (index < item.approvedUsers.Count)
             {
-                var user =  item.approvedUsers[num_person];
+                var user =  item.approvedUsers[index];
                 // Null name parts become empty strings in the concatenation, which can leave
                 // doubled or trailing spaces.
                 string fio = user.lastName + " " + user.firstName + " " + user.surName;
@@ -228,9 +225,9 @@ namespace evrario.classes
             }
             cell.DataType = CellValues.InlineString;
             var inlineString = new InlineString();
-            var tmp_text = new Text();
-            tmp_text.Text = text;
-            inlineString.AppendChild(tmp_text);
+            var textElement = new Text();
+            textElement.Text = text;
+            inlineString.AppendChild(textElement);
             cell.AppendChild(inlineString);
         }
 
