@@ -141,9 +141,9 @@ namespace evrario.classes
 
             if (button != null)
             {
-                nd_frm norax = new nd_frm();
-                norax.nd_grid.ItemsSource = NormativeActs;
-                norax.ShowDialog();
+                nd_frm frm = new nd_frm();
+                frm.nd_grid.ItemsSource = NormativeActs;
+                frm.ShowDialog();
             }
         }
 

@@ -23,12 +23,12 @@ namespace evrario.classes
         public string izm_date = "-";
 
 
-        public XFactor1096(int flag)
+        public XFactor1096(int type)
         {
             factor_id = 1096;
-            prot_type = flag;
+            prot_type = type;
 
-            // Any flag other than 1 or 2 leaves Name and Caption unset, and getXAML then adds no
+            // Any type other than 1 or 2 leaves Name and Caption unset, and getXAML then adds no
             // title cell to the header row.
             switch (prot_type)
             {
@@ -59,11 +59,9 @@ namespace evrario.classes
             cur_tag = elt_com;
 
             String value;
-            foreach (var users_el in elt_com.Elements())
+            foreach (var group_el in elt_com.Elements())
             {
-                String tag_name = users_el.Name.ToString();
-
-                foreach (var elt in users_el.Elements())
+                foreach (var elt in group_el.Elements())
                 {
                     switch (elt.Name.ToString())
                     {
@@ -142,16 +140,16 @@ namespace evrario.classes
             doc.Blocks.Add(table);
             // Header row: title, overall class, then date, in the column order of the
             // tabl_kut_date table.
-            TableRow weight = util.AddTableRow(table);
-            weight.FontWeight = FontWeights.Bold;
+            TableRow header_row = util.AddTableRow(table);
+            header_row.FontWeight = FontWeights.Bold;
 
             if (prot_type == 1)
-                util.AddCell(weight, TextAlignment.Center, "Работа в условиях повышенного давления газовой и воздушной среды в соответствии с приказом  №96н от 18.02.2015 (водолазные работы)");
+                util.AddCell(header_row, TextAlignment.Center, "Работа в условиях повышенного давления газовой и воздушной среды в соответствии с приказом  №96н от 18.02.2015 (водолазные работы)");
             if (prot_type == 2)
-                util.AddCell(weight, TextAlignment.Center, "Работа в условиях повышенного давления газовой и воздушной среды в соответствии с приказом  №96н от 18.02.2015 (кессонные работы)");
+                util.AddCell(header_row, TextAlignment.Center, "Работа в условиях повышенного давления газовой и воздушной среды в соответствии с приказом  №96н от 18.02.2015 (кессонные работы)");
 
-            util.AddCell(weight, TextAlignment.Center, WorkingConditions);
-            util.AddCell(weight, TextAlignment.Center, izm_date);
+            util.AddCell(header_row, TextAlignment.Center, WorkingConditions);
+            util.AddCell(header_row, TextAlignment.Center, izm_date);
 
             util.AddParagraph(doc, "Результаты измерения (оценки)", 14, TextAlignment.Center, FontWeights.Bold);
 

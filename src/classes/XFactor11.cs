@@ -33,10 +33,10 @@ namespace evrario.classes
             foreach (XElement elt_info in elt_com.Elements("MeasuringPlace"))
             {
                 id++;
-                XMeasuringPlaceMicro robject = new XMeasuringPlaceMicro();
-                robject.load(elt_info);
-                robject.Id = id;
-                MeasuringPlaces.Add(robject);
+                XMeasuringPlaceMicro place = new XMeasuringPlaceMicro();
+                place.load(elt_info);
+                place.Id = id;
+                MeasuringPlaces.Add(place);
             }
         }
 
@@ -50,23 +50,23 @@ namespace evrario.classes
             doc.Background = Brushes.White;
             util.AddParagraph(doc, this.Caption, FontHeaderSize, TextAlignment.Center, FontWeights.Bold);
 
-            Table t1 = util.ReadTable(Properties.Resources.tabl_emp_itog);
-            doc.Blocks.Add(t1);
+            Table summary_table = util.ReadTable(Properties.Resources.tabl_emp_itog);
+            doc.Blocks.Add(summary_table);
 
-            TableRow tbr = util.AddTableRow(t1);
+            TableRow tbr = util.AddTableRow(summary_table);
             tbr.FontWeight = FontWeights.Bold;
             util.AddCell(tbr, TextAlignment.Center, "Микроклимат");
             util.AddCell(tbr, TextAlignment.Center, WorkingConditions);
 
             util.AddParagraph(doc, "Результаты измерения", 14, TextAlignment.Center, FontWeights.Bold);
-            Table t2 = util.ReadTable(Properties.Resources.tabl_micro_gen2);
-            doc.Blocks.Add(t2);
+            Table results_table = util.ReadTable(Properties.Resources.tabl_micro_gen2);
+            doc.Blocks.Add(results_table);
             int ct = 0;
             foreach (XMeasuringPlaceMicro mesplc in MeasuringPlaces)
             {
                 ct++;
 
-                tbr = util.AddTableRow(t2);
+                tbr = util.AddTableRow(results_table);
                 tbr.FontWeight = FontWeights.Bold;
                 util.AddCell(tbr, TextAlignment.Center, ct.ToString());
                 util.AddCell2(tbr, TextAlignment.Left, mesplc.Name, 6);
@@ -81,7 +81,7 @@ namespace evrario.classes
                         norm = param.NormValueMin + " - " + param.NormValueMax;
                     }
 
-                    tbr = util.AddTableRow(t2);
+                    tbr = util.AddTableRow(results_table);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Left, param.Name, true);
                     util.AddCell(tbr, TextAlignment.Center, param.GetMicroValue());
@@ -92,7 +92,7 @@ namespace evrario.classes
                     util.AddButtonCell(tbr, ND_Click, param, "НД");
 
                     if (param.DoseValue == "") continue;
-                    tbr = util.AddTableRow(t2);
+                    tbr = util.AddTableRow(results_table);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Left, "Экспозиционная доза теплового облучения, Вт·ч", true);
                     util.AddCell(tbr, TextAlignment.Center, param.DoseValue);

@@ -104,14 +104,14 @@ namespace evrario.classes
             util.AddParagraph(doc, Caption, FontHeaderSize, TextAlignment.Center, FontWeights.Bold);//добавляем заголовок
 
             //Таблица класса условий труда
-            Table tyag_table = util.ReadTable(Properties.Resources.tabl_kut_date);
-            doc.Blocks.Add(tyag_table);//добавляем в документ таблицу класса условий труда
+            Table kut_table = util.ReadTable(Properties.Resources.tabl_kut_date);
+            doc.Blocks.Add(kut_table);//добавляем в документ таблицу класса условий труда
             //печатаем список
-            TableRow tyag_row1 = util.AddTableRow(tyag_table);           
-            tyag_row1.FontWeight = FontWeights.Bold;
-            util.AddCell(tyag_row1, TextAlignment.Center, "Работа в условиях повышенного давления газовой и воздушной среды в соответствии с приказом Минтруда и соцзащиты РФ №102н от 19.02.2015", false);
-            util.AddCell(tyag_row1, TextAlignment.Center, this.WorkingConditions, false);
-            util.AddCell(tyag_row1, TextAlignment.Center, this.izm_date, false);
+            TableRow kut_row = util.AddTableRow(kut_table);           
+            kut_row.FontWeight = FontWeights.Bold;
+            util.AddCell(kut_row, TextAlignment.Center, "Работа в условиях повышенного давления газовой и воздушной среды в соответствии с приказом Минтруда и соцзащиты РФ №102н от 19.02.2015", false);
+            util.AddCell(kut_row, TextAlignment.Center, this.WorkingConditions, false);
+            util.AddCell(kut_row, TextAlignment.Center, this.izm_date, false);
             
             //Таблица показателей давления
             util.AddParagraph(doc, "Результаты измерения (оценки)", 14, TextAlignment.Center, FontWeights.Bold);//добавляем заголовок

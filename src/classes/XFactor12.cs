@@ -66,13 +66,13 @@ namespace evrario.classes
                 {
                     case "MeasuringPlace":
                         id++;
-                        XMeasuringPlaceOsv robject = new XMeasuringPlaceOsv();
-                        robject.load(elt_info);
-                        // Id is set after robject.load, so anything load writes into Id is
+                        XMeasuringPlaceOsv place = new XMeasuringPlaceOsv();
+                        place.load(elt_info);
+                        // Id is set after place.load, so anything load writes into Id is
                         // overwritten.
-                        robject.Id = id;
-                        MeasuringPlaces.Add(robject);
-                        AllMeasuringPlaces.Add(id, robject); 
+                        place.Id = id;
+                        MeasuringPlaces.Add(place);
+                        AllMeasuringPlaces.Add(id, place); 
                         break;
 
                     // Open-territory daytime work is stored as an ordinary place; its name and
@@ -80,13 +80,13 @@ namespace evrario.classes
                     // the XML are replaced.
                     case "OpenTerritoryDaytime":
                         id++;
-                        XMeasuringPlaceOsv robject2 = new XMeasuringPlaceOsv();
-                        robject2.load(elt_info);
-                        robject2.Name = "Pабота на открытой территории в дневное время суток";
-                        robject2.WorkingConditions = "-";
-                        robject2.Id = id;
-                        MeasuringPlaces.Add(robject2);
-                        AllMeasuringPlaces.Add(id, robject2);
+                        XMeasuringPlaceOsv open_place = new XMeasuringPlaceOsv();
+                        open_place.load(elt_info);
+                        open_place.Name = "Pабота на открытой территории в дневное время суток";
+                        open_place.WorkingConditions = "-";
+                        open_place.Id = id;
+                        MeasuringPlaces.Add(open_place);
+                        AllMeasuringPlaces.Add(id, open_place);
                         break;
                         
                     case "IsUltravioletLightPresent":
@@ -104,17 +104,17 @@ namespace evrario.classes
         /// Builds the summary table, then one bold header row per place followed by one row per
         /// reading that is present; absent readings produce no row.
         /// </summary>
-        public override System.Windows.Documents.FlowDocument getXAML()
+        public override FlowDocument getXAML()
         {
             FlowDocument doc = new FlowDocument();
             doc.Background = Brushes.White;
             util.AddParagraph(doc, this.Caption, FontHeaderSize, TextAlignment.Center, FontWeights.Bold);
 
-            string ult = "";
+            string underground_note = "";
             // Only the exact lowercase string "true" counts; "True" or "1" are treated as not set.
             if (IsNoNaturalLight == "true")
             {
-                ult = "На рабочем месте отсутствует естественное освещение в течение всего рабочего дня";
+                underground_note = "На рабочем месте отсутствует естественное освещение в течение всего рабочего дня";
             }
 
             // The two ultraviolet checks are separate: "true" and "false" each add their own
@@ -123,38 +123,38 @@ namespace evrario.classes
             {
                 // Joins sentences with ";\n" only when one is already present, so the text never
                 // starts with a separator.
-                if (ult != "")
+                if (underground_note != "")
                 {
-                    ult += ";\n";
+                    underground_note += ";\n";
                 }
-                ult += "На рабочем месте имеются профилактические мероприятия по ультрафиолетовому облучению работников.";
+                underground_note += "На рабочем месте имеются профилактические мероприятия по ультрафиолетовому облучению работников.";
             }
 
             if (IsUltravioletLightPresent == "false")
             {
-                if (ult != "")
+                if (underground_note != "")
                 {
-                    ult += ";\n";
+                    underground_note += ";\n";
                 }
-                ult += "На рабочем месте отсутствуют профилактические мероприятия по ультрафиолетовому облучению работников.";
+                underground_note += "На рабочем месте отсутствуют профилактические мероприятия по ультрафиолетовому облучению работников.";
             }
 
 
             // The heading is added only when at least one sentence was produced, so the paragraph
             // is omitted entirely otherwise.
-            if (ult != "")
+            if (underground_note != "")
             {
-                ult = "Особенности СОУТ на подземных работах (приказ 996н):\n" + ult;
-                util.AddParagraph(doc, ult, 12, TextAlignment.Left, FontWeights.Normal);
+                underground_note = "Особенности СОУТ на подземных работах (приказ 996н):\n" + underground_note;
+                util.AddParagraph(doc, underground_note, 12, TextAlignment.Left, FontWeights.Normal);
             }
 
             string room996 = "";
 
 
-            Table t1 = util.ReadTable(Properties.Resources.tabl_emp_itog);
-            doc.Blocks.Add(t1);
+            Table summary_table = util.ReadTable(Properties.Resources.tabl_emp_itog);
+            doc.Blocks.Add(summary_table);
 
-            TableRow tbr = util.AddTableRow(t1);
+            TableRow tbr = util.AddTableRow(summary_table);
             tbr.FontWeight = FontWeights.Bold;
             util.AddCell(tbr, TextAlignment.Center, "Освещение");
             // WorkingConditions here is the factor-level class taken from the inherited data, not
@@ -163,8 +163,8 @@ namespace evrario.classes
 
             //Результаты измерений
             util.AddParagraph(doc, "Результаты измерения", 14, TextAlignment.Center, FontWeights.Bold);
-            Table t2 = util.ReadTable(Properties.Resources.tabl_micro_gen);
-            doc.Blocks.Add(t2);
+            Table results_table = util.ReadTable(Properties.Resources.tabl_micro_gen);
+            doc.Blocks.Add(results_table);
             int ct = 0;
             // ct restarts at 1 for every call and numbers the places in list order, independent of
             // their Ids.
@@ -172,7 +172,7 @@ namespace evrario.classes
             {
                 ct++;
 
-                tbr = util.AddTableRow(t2);
+                tbr = util.AddTableRow(results_table);
                 tbr.FontWeight = FontWeights.Bold;
                 util.AddCell(tbr, TextAlignment.Center, ct.ToString());
                 util.AddCell(tbr, TextAlignment.Center, mesplc.Name);
@@ -196,116 +196,108 @@ namespace evrario.classes
 
                 if (mesplc.GeneralIllumination != null)
                 {
-                    tbr = util.AddTableRow(t2);
+                    tbr = util.AddTableRow(results_table);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.GeneralIllumination.Name);
                     util.AddCell(tbr, TextAlignment.Center, "");
 
-                    string val = mesplc.GeneralIllumination.Value;
-                    util.AddCell(tbr, TextAlignment.Center, val);
-                    string norm = mesplc.GeneralIllumination.NormValue;
-                    util.AddCell(tbr, TextAlignment.Center, norm);
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.GeneralIllumination.Value);
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.GeneralIllumination.NormValue);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.GeneralIllumination.WorkingConditions);
 
                     // The tag pairs the place Id with the reading kind so one shared click handler
                     // can find the right reading.
-                    button_tag rETag;
-                    rETag = new button_tag();
-                    rETag.Id = mesplc.Id;
-                    rETag.osv_param = osv_params.GeneralIllumination;
-                    util.AddButtonCell(tbr, Zone_Click, rETag, "СИ/Персонал");
-                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                    button_tag btn_tag;
+                    btn_tag = new button_tag();
+                    btn_tag.Id = mesplc.Id;
+                    btn_tag.osv_param = osv_params.GeneralIllumination;
+                    util.AddButtonCell(tbr, Zone_Click, btn_tag, "СИ/Персонал");
+                    util.AddButtonCell(tbr, ND_Click, btn_tag, "НД");
                 }
 
                 if (mesplc.CombinedIlluminationTotal != null)
                 {
-                    tbr = util.AddTableRow(t2);
+                    tbr = util.AddTableRow(results_table);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationTotal.Name);
                     util.AddCell(tbr, TextAlignment.Center, "");
 
-                    string val = mesplc.CombinedIlluminationTotal.Value;
-                    util.AddCell(tbr, TextAlignment.Center, val);
-                    string norm = mesplc.CombinedIlluminationTotal.NormValue;
-                    util.AddCell(tbr, TextAlignment.Center, norm);
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationTotal.Value);
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationTotal.NormValue);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationTotal.WorkingConditions);
 
-                    button_tag rETag;
-                    rETag = new button_tag();
-                    rETag.Id = mesplc.Id;
-                    rETag.osv_param = osv_params.CombinedIlluminationTotal;
-                    util.AddButtonCell(tbr, Zone_Click, rETag, "СИ/Персонал");
-                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                    button_tag btn_tag;
+                    btn_tag = new button_tag();
+                    btn_tag.Id = mesplc.Id;
+                    btn_tag.osv_param = osv_params.CombinedIlluminationTotal;
+                    util.AddButtonCell(tbr, Zone_Click, btn_tag, "СИ/Персонал");
+                    util.AddButtonCell(tbr, ND_Click, btn_tag, "НД");
                 }
 
                 if (mesplc.CombinedIlluminationFromGeneral != null)
                 {
-                    tbr = util.AddTableRow(t2);
+                    tbr = util.AddTableRow(results_table);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationFromGeneral.Name);
                     util.AddCell(tbr, TextAlignment.Center, "");
 
-                    string val = mesplc.CombinedIlluminationFromGeneral.Value;
-                    util.AddCell(tbr, TextAlignment.Center, val);
-                    string norm = mesplc.CombinedIlluminationFromGeneral.NormValue;
-                    util.AddCell(tbr, TextAlignment.Center, norm);
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationFromGeneral.Value);
+                    util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationFromGeneral.NormValue);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.CombinedIlluminationFromGeneral.WorkingConditions);
 
-                    button_tag rETag;
-                    rETag = new button_tag();
-                    rETag.Id = mesplc.Id;
-                    rETag.osv_param = osv_params.CombinedIlluminationFromGeneral;
-                    util.AddButtonCell(tbr, Zone_Click, rETag, "СИ/Персонал");
-                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                    button_tag btn_tag;
+                    btn_tag = new button_tag();
+                    btn_tag.Id = mesplc.Id;
+                    btn_tag.osv_param = osv_params.CombinedIlluminationFromGeneral;
+                    util.AddButtonCell(tbr, Zone_Click, btn_tag, "СИ/Персонал");
+                    util.AddButtonCell(tbr, ND_Click, btn_tag, "НД");
                 }
 
                 if (mesplc.DirectGlare != null)
                 {
-                    tbr = util.AddTableRow(t2);
+                    tbr = util.AddTableRow(results_table);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.DirectGlare.Name);
                     util.AddCell(tbr, TextAlignment.Center, "");
 
-                    // Glare readings show "-" in both the value and the norm columns; the norm
-                    // read above is not displayed.
+                    // Glare readings show "-" in both the value and the norm columns; their norm
+                    // is not displayed.
                     util.AddCell(tbr, TextAlignment.Center, "-");
-                    string norm = mesplc.DirectGlare.NormValue;
                     util.AddCell(tbr, TextAlignment.Center, "-");
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.DirectGlare.WorkingConditions);
 
-                    button_tag rETag;
-                    rETag = new button_tag();
-                    rETag.Id = mesplc.Id;
-                    rETag.osv_param = osv_params.DirectGlare;
+                    button_tag btn_tag;
+                    btn_tag = new button_tag();
+                    btn_tag.Id = mesplc.Id;
+                    btn_tag.osv_param = osv_params.DirectGlare;
                     // Glare rows label the button "Персонал" because Zone_Click opens them with
                     // the tools tab disabled.
-                    util.AddButtonCell(tbr, Zone_Click, rETag, "Персонал");
-                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                    util.AddButtonCell(tbr, Zone_Click, btn_tag, "Персонал");
+                    util.AddButtonCell(tbr, ND_Click, btn_tag, "НД");
                 }
 
                 if (mesplc.ReflectedGlare != null)
                 {
-                    tbr = util.AddTableRow(t2);
+                    tbr = util.AddTableRow(results_table);
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.ReflectedGlare.Name);
                     util.AddCell(tbr, TextAlignment.Center, "");
 
                     util.AddCell(tbr, TextAlignment.Center, "-");
-                    string norm = mesplc.ReflectedGlare.NormValue;
                     util.AddCell(tbr, TextAlignment.Center, "-");
                     util.AddCell(tbr, TextAlignment.Center, "");
                     util.AddCell(tbr, TextAlignment.Center, mesplc.ReflectedGlare.WorkingConditions);
 
-                    button_tag rETag;
-                    rETag = new button_tag();
-                    rETag.Id = mesplc.Id;
-                    rETag.osv_param = osv_params.ReflectedGlare;
-                    util.AddButtonCell(tbr, Zone_Click, rETag, "Персонал");
-                    util.AddButtonCell(tbr, ND_Click, rETag, "НД");
+                    button_tag btn_tag;
+                    btn_tag = new button_tag();
+                    btn_tag.Id = mesplc.Id;
+                    btn_tag.osv_param = osv_params.ReflectedGlare;
+                    util.AddButtonCell(tbr, Zone_Click, btn_tag, "Персонал");
+                    util.AddButtonCell(tbr, ND_Click, btn_tag, "НД");
                 }
             }
 
@@ -324,32 +316,32 @@ namespace evrario.classes
             Button btn = (Button)sender;
             if (btn != null)
             {
-                button_tag rETag = (button_tag)btn.Tag;
+                button_tag btn_tag = (button_tag)btn.Tag;
 
-                XMeasuringPlaceOsv mc = GetMeasuringPlaceById(rETag.Id);
-                if (mc == null) return;
-                switch (rETag.osv_param)
+                XMeasuringPlaceOsv place = GetMeasuringPlaceById(btn_tag.Id);
+                if (place == null) return;
+                switch (btn_tag.osv_param)
                 {
                     case osv_params.GeneralIllumination:
                         // The reading is not null-checked here; it is safe only because buttons
                         // are created just for readings that exist.
-                        ShowND(mc.GeneralIllumination.NormativeActs);
+                        ShowND(place.GeneralIllumination.NormativeActs);
                         break;
 
                     case osv_params.CombinedIlluminationFromGeneral:
-                        ShowND(mc.CombinedIlluminationFromGeneral.NormativeActs);
+                        ShowND(place.CombinedIlluminationFromGeneral.NormativeActs);
                         break;
 
                     case osv_params.CombinedIlluminationTotal:
-                        ShowND(mc.CombinedIlluminationTotal.NormativeActs);
+                        ShowND(place.CombinedIlluminationTotal.NormativeActs);
                         break;
 
                     case osv_params.DirectGlare:
-                        ShowND(mc.DirectGlare.NormativeActs);
+                        ShowND(place.DirectGlare.NormativeActs);
                         break;
 
                     case osv_params.ReflectedGlare:
-                        ShowND(mc.ReflectedGlare.NormativeActs);
+                        ShowND(place.ReflectedGlare.NormativeActs);
                         break;
                 }
 
@@ -371,30 +363,30 @@ namespace evrario.classes
             Button btn = (Button)sender;
             if (btn != null)
             {
-                button_tag rETag = (button_tag)btn.Tag;
+                button_tag btn_tag = (button_tag)btn.Tag;
 
-                XMeasuringPlaceOsv mc = GetMeasuringPlaceById(rETag.Id);
-                if (mc == null) return;
-                switch (rETag.osv_param)
+                XMeasuringPlaceOsv place = GetMeasuringPlaceById(btn_tag.Id);
+                if (place == null) return;
+                switch (btn_tag.osv_param)
                 {
                     case osv_params.GeneralIllumination:
-                        ShowSIPers(mc.GeneralIllumination.MeasuringTools, mc.GeneralIllumination.Workers);
+                        ShowSIPers(place.GeneralIllumination.MeasuringTools, place.GeneralIllumination.Workers);
                         break;
 
                     case osv_params.CombinedIlluminationFromGeneral:
-                        ShowSIPers(mc.CombinedIlluminationFromGeneral.MeasuringTools, mc.CombinedIlluminationFromGeneral.Workers);
+                        ShowSIPers(place.CombinedIlluminationFromGeneral.MeasuringTools, place.CombinedIlluminationFromGeneral.Workers);
                         break;
 
                     case osv_params.CombinedIlluminationTotal:
-                        ShowSIPers(mc.CombinedIlluminationTotal.MeasuringTools, mc.CombinedIlluminationTotal.Workers);
+                        ShowSIPers(place.CombinedIlluminationTotal.MeasuringTools, place.CombinedIlluminationTotal.Workers);
                         break;
 
                     case osv_params.DirectGlare:
-                        ShowSIPers(mc.DirectGlare.MeasuringTools, mc.DirectGlare.Workers, 1);
+                        ShowSIPers(place.DirectGlare.MeasuringTools, place.DirectGlare.Workers, 1);
                         break;
 
                     case osv_params.ReflectedGlare:
-                        ShowSIPers(mc.ReflectedGlare.MeasuringTools, mc.ReflectedGlare.Workers, 1);
+                        ShowSIPers(place.ReflectedGlare.MeasuringTools, place.ReflectedGlare.Workers, 1);
                         break;
                 }
                 
@@ -407,15 +399,15 @@ namespace evrario.classes
         /// </summary>
         private void ShowSIPers(List<XMeasuringTool> MeasuringTools, List<XWorker> Workers, int flag = 0)
         {
-            si_pers_frm zsi_pers_frm = new si_pers_frm();
-            zsi_pers_frm.si_grid.ItemsSource = MeasuringTools;
-            zsi_pers_frm.pers_grid.ItemsSource = Workers;
+            si_pers_frm frm = new si_pers_frm();
+            frm.si_grid.ItemsSource = MeasuringTools;
+            frm.pers_grid.ItemsSource = Workers;
             if (flag == 1)
             {
-                zsi_pers_frm.si_tab.IsEnabled = false;
-                zsi_pers_frm.pers_tab.IsSelected = true;
+                frm.si_tab.IsEnabled = false;
+                frm.pers_tab.IsSelected = true;
             }
-            zsi_pers_frm.ShowDialog();
+            frm.ShowDialog();
         }
 
         /// <summary>
@@ -424,7 +416,7 @@ namespace evrario.classes
         private XMeasuringPlaceOsv GetMeasuringPlaceById(int Id)
         {
             XMeasuringPlaceOsv m = null;
-            bool flag = AllMeasuringPlaces.TryGetValue(Id, out m);
+            AllMeasuringPlaces.TryGetValue(Id, out m);
             return m;
         }
     }

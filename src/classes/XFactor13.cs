@@ -395,15 +395,15 @@ namespace evrario.classes
         /// </summary>
         private void AddCellHeader(Table table_tyag, string caption)
         {
-            TableRow row1 = util.AddTableRow(table_tyag);
-            row1.FontWeight = FontWeights.Bold;
-            util.AddCell(row1, TextAlignment.Center, "", false);
-            util.AddCell(row1, TextAlignment.Center, caption, false);
-            util.AddCell(row1, TextAlignment.Center, "", false);
-            util.AddCell(row1, TextAlignment.Center, "", false);
-            util.AddCell(row1, TextAlignment.Center, "", false);
-            util.AddCell(row1, TextAlignment.Center, "", false);
-            util.AddCell(row1, TextAlignment.Center, "", false);
+            TableRow row = util.AddTableRow(table_tyag);
+            row.FontWeight = FontWeights.Bold;
+            util.AddCell(row, TextAlignment.Center, "", false);
+            util.AddCell(row, TextAlignment.Center, caption, false);
+            util.AddCell(row, TextAlignment.Center, "", false);
+            util.AddCell(row, TextAlignment.Center, "", false);
+            util.AddCell(row, TextAlignment.Center, "", false);
+            util.AddCell(row, TextAlignment.Center, "", false);
+            util.AddCell(row, TextAlignment.Center, "", false);
         }
 
     }
@@ -454,7 +454,7 @@ namespace evrario.classes
         /// </summary>
         public void load(XElement elt_com)
         {
-            string worker_id, elt_name;
+            string ref_id, elt_name;
             XWorker worker;
             XMeasuringTool mtool;
             string param_name;
@@ -488,23 +488,23 @@ namespace evrario.classes
                     // Workers are resolved by Id through the organisation. A missing Id or an
                     // unknown worker is skipped without error.
                     case "WorkerForMeasurement":
-                        worker_id = GetEltId(el);
-                        if (worker_id == null) continue;
-                        worker = util.Attestation.AttestationOrganization.get_WorkerById(worker_id);
+                        ref_id = GetEltId(el);
+                        if (ref_id == null) continue;
+                        worker = util.Attestation.AttestationOrganization.get_WorkerById(ref_id);
                         if (worker == null) continue;
                         this.Workers.Add(worker);
                         continue;
 
                     case "MeasuringTool":
-                        worker_id = GetEltId(el);
-                        if (worker_id == null) continue;
+                        ref_id = GetEltId(el);
+                        if (ref_id == null) continue;
                         // The organisation's own laboratory is searched first, then the outer
                         // laboratories in order. The first match wins.
-                        mtool = util.Attestation.AttestationOrganization.Laboratory.get_SIById(worker_id);
+                        mtool = util.Attestation.AttestationOrganization.Laboratory.get_SIById(ref_id);
                         if (mtool == null) {
                             foreach (XLaboratory lab in util.Attestation.OuterLaboratories)
                             {
-                                mtool = lab.get_SIById(worker_id);
+                                mtool = lab.get_SIById(ref_id);
                                 if (mtool != null) break;
                             }
                         }
@@ -512,16 +512,16 @@ namespace evrario.classes
 
                     case "WorkingPoseMeasurement":
                         wpm = new XWorkingPoseMeasurement();
-                        foreach (XElement elp1 in el.Elements())
+                        foreach (XElement pose_el in el.Elements())
                         {
-                            param_name = elp1.Name.ToString();
+                            param_name = pose_el.Name.ToString();
                             if (param_name == "PoseType")
                             {
-                                wpm.Name = elp1.Value.ToString();
+                                wpm.Name = pose_el.Value;
                             }
                             if (param_name == "Duration")
                             {
-                                wpm.Value = elp1.Value.ToString();
+                                wpm.Value = pose_el.Value;
                             }
                         }
                         this.WorkingPoseMeasurement.Add(wpm);
@@ -560,9 +560,9 @@ namespace evrario.classes
         /// </summary>
         public void WriteXAML(Table table_tyag, int i)
         {
-            TableRow row1 = util.AddTableRow(table_tyag);
-            row1.FontWeight = FontWeights.Normal;
-            util.AddCell(row1, TextAlignment.Center, i.ToString(), false);
+            TableRow row = util.AddTableRow(table_tyag);
+            row.FontWeight = FontWeights.Normal;
+            util.AddCell(row, TextAlignment.Center, i.ToString(), false);
             if (IsPose)
             {
                 string detail = "";
@@ -575,25 +575,25 @@ namespace evrario.classes
                 // The caption line is added only when at least one pose item exists, so plain rows
                 // carry no empty detail line.
                 if (detail != "") detail = "\nДетализация рабочего положения:" + detail;
-                util.AddCell(row1, TextAlignment.Left, this.Name+ detail, false);
+                util.AddCell(row, TextAlignment.Left, this.Name+ detail, false);
             }
             else
-                util.AddCell(row1, TextAlignment.Left, this.Name, false);
+                util.AddCell(row, TextAlignment.Left, this.Name, false);
             if (IsPose)
             {
                 // For the pose row the stored code is shown as its text. A code outside 1..12, or
                 // a null code, shows "-".
-                util.AddCell(row1, TextAlignment.Center, getPose(this.Value), false);
+                util.AddCell(row, TextAlignment.Center, getPose(this.Value), false);
             }
             else
             {
-                util.AddCell(row1, TextAlignment.Center, this.Value, false);
+                util.AddCell(row, TextAlignment.Center, this.Value, false);
             }
-            util.AddCell(row1, TextAlignment.Center, this.NormValue, false);
-            util.AddCell(row1, TextAlignment.Center, this.WorkingConditions, false);
+            util.AddCell(row, TextAlignment.Center, this.NormValue, false);
+            util.AddCell(row, TextAlignment.Center, this.WorkingConditions, false);
             // Both buttons are bound to this instance's handlers, so each row opens its own lists.
-            util.AddButtonCell(row1, param_Click, 0, "СИ/Персонал");
-            util.AddButtonCell(row1, ND_Click, 0, "НД");
+            util.AddButtonCell(row, param_Click, 0, "СИ/Персонал");
+            util.AddButtonCell(row, ND_Click, 0, "НД");
 
         }
         private static string getPose(string kod)

@@ -169,7 +169,7 @@ namespace evrario.classes
         public override FlowDocument getXAML()
         {
             FlowDocument fd = new FlowDocument();
-            fd.Background = System.Windows.Media.Brushes.White;
+            fd.Background = Brushes.White;
             util.AddParagraph(fd, Caption , FontHeaderSize, TextAlignment.Center, FontWeights.Bold);
 
             // The table layout comes from an embedded resource. Rows are appended to it after it

@@ -144,17 +144,17 @@ namespace evrario.classes
         {
             if (this.SkinIrradiations.Count > 0)
             {
-                fill_table_1(table, "Облучение кожи", this.SkinIrradiations);
+                fill_section(table, "Облучение кожи", this.SkinIrradiations);
             }
 
             if (this.CorneaIrradiations.Count > 0)
             {
-                fill_table_1(table, "Облучение роговицы (передних сред глаза)", this.CorneaIrradiations);
+                fill_section(table, "Облучение роговицы (передних сред глаза)", this.CorneaIrradiations);
             }
 
             if (this.RetinaIrradiations.Count > 0)
             {
-                fill_table_1(table, "Облучение сетчатки глаза", this.RetinaIrradiations);
+                fill_section(table, "Облучение сетчатки глаза", this.RetinaIrradiations);
             }
 
         }
@@ -163,7 +163,7 @@ namespace evrario.classes
         /// Writes one header row, then one main row per measurement. Each main row is followed by
         /// its pulse rows and then its continuous rows.
         /// </summary>
-        private void fill_table_1(Table table, string cap, List<XRadiation> Irradiations)
+        private void fill_section(Table table, string cap, List<XRadiation> Irradiations)
         {
             AddHeader(cap, table);
 
@@ -307,18 +307,18 @@ namespace evrario.classes
 
                 util.AddCell(tr, TextAlignment.Center, caption + str, false);
 
-                string cp_str = "";
+                string details = "";
 
                 // This test must match the literal passed for pulse rows exactly. If either text
                 // changes, pulse duration and frequency drop out silently.
                 if (caption == "Импульсное излучение")
                 {
-                    cp_str = "Длительность импульса (сек): " + row.PulseDuration + ";   Частота импульсов (Гц): " + row.PulseFrequency + ";   ";
+                    details = "Длительность импульса (сек): " + row.PulseDuration + ";   Частота импульсов (Гц): " + row.PulseFrequency + ";   ";
                 }
 
                 // Values are joined as read from the XML, without unit conversion. A missing
                 // element leaves an empty spot after its label.
-                cp_str = cp_str + "Длительность воздействия (сек): " + row.ExposureTime + 
+                details = details + "Длительность воздействия (сек): " + row.ExposureTime + 
                     ";   Общая длительность (сек): " + row.Duration + 
                     ";   Длина волны (нм): " + row.WaveLength + 
                     ";   Мощность (Вт): " + row.Power + 
@@ -327,7 +327,7 @@ namespace evrario.classes
 
                 // The details cell spans five columns. With the two cells before it and the button
                 // after it, the row has 1 + 1 + 5 + 1 = 8 columns, which matches the header.
-                util.AddCell2(tr, TextAlignment.Center, cp_str, 5);
+                util.AddCell2(tr, TextAlignment.Center, details, 5);
 
                 util.AddButtonCell(tr, new RoutedEventHandler(row.Zone_Click), 0, "СИ/Персонал");
             }

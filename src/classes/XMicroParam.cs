@@ -103,33 +103,33 @@ namespace evrario.classes
                     // A worker reference without an Id, or with an Id the attestation organization
                     // does not know, is dropped silently.
                     case "WorkerForMeasurement":
-                        string wi = GetEltId(elt);
-                        if (wi == null) break;
-                        XWorker w = util.Attestation.AttestationOrganization.get_WorkerById(wi);
+                        string worker_id = GetEltId(elt);
+                        if (worker_id == null) break;
+                        XWorker w = util.Attestation.AttestationOrganization.get_WorkerById(worker_id);
                         if (w == null) break;
                         Workers.Add(w);
                         break;
                     case "MeasuringTool":
-                        string si = GetEltId(elt);
-                        if (si != null)
+                        string si_id = GetEltId(elt);
+                        if (si_id != null)
                         {
                             // The attestation organization's own laboratory is searched first;
                             // outer laboratories are tried in order only if it has no match, and
                             // the first hit wins.
-                            XMeasuringTool si_o = util.Attestation.AttestationOrganization.Laboratory.get_SIById(si);
-                            if (si_o == null)
+                            XMeasuringTool tool = util.Attestation.AttestationOrganization.Laboratory.get_SIById(si_id);
+                            if (tool == null)
                             {
                                 foreach (XLaboratory l in util.Attestation.OuterLaboratories)
                                 {
-                                    si_o = l.get_SIById(si);
-                                    if (si_o != null)
+                                    tool = l.get_SIById(si_id);
+                                    if (tool != null)
                                         break;
                                 }
                             }
                             // Instruments found in no laboratory are skipped rather than added as
                             // null.
-                            if ( si_o != null)                            
-                                MeasuringTools.Add(si_o);
+                            if ( tool != null)                            
+                                MeasuringTools.Add(tool);
                         }
                         break;
                 }

@@ -48,38 +48,38 @@ namespace evrario.classes
         /// </summary>
         public void load(XElement elt_com)
         {
-            foreach (XElement elt_com_child1 in elt_com.Elements())
+            foreach (XElement elt in elt_com.Elements())
             {
-                string elt_name1 = elt_com_child1.Name.ToString();
-                switch (elt_name1)
+                string elt_name = elt.Name.ToString();
+                switch (elt_name)
                 {
                     case "Value":
-                        Value = elt_com_child1.Value;
+                        Value = elt.Value;
                         break;
                     case "NormValueMax":
-                        NormValueMax = elt_com_child1.Value;
+                        NormValueMax = elt.Value;
                         break;
                     case "NormValueMin":
-                        NormValueMin = elt_com_child1.Value;
+                        NormValueMin = elt.Value;
                         break;
                     case "WorkingConditions":
-                        WorkingConditions = elt_com_child1.Value;
+                        WorkingConditions = elt.Value;
                         break;
                     case "FactorSource":
-                        FactorSource = elt_com_child1.Value;
+                        FactorSource = elt.Value;
                         break;
                     case "NormativeAct":
-                        NormativeActs.Add(elt_com_child1.Value);
+                        NormativeActs.Add(elt.Value);
                         break;
                     case "WorkerForMeasurement":
-                        string pers_id = GetEltId(elt_com_child1);
+                        string pers_id = GetEltId(elt);
                         if (pers_id == null) break;
                         XWorker worker = util.Attestation.AttestationOrganization.get_WorkerById(pers_id);
                         if (worker == null) break;
                         Workers.Add(worker);
                         break;
                     case "MeasuringTool":
-                        string si_id = GetEltId(elt_com_child1);
+                        string si_id = GetEltId(elt);
                         if (si_id != null)
                         {
                             // The attesting organisation's own laboratory is searched first. Then
@@ -120,17 +120,17 @@ namespace evrario.classes
         }
         public void WriteXAML(Table table_tyag, int i)
         {
-            TableRow tr1 = util.AddTableRow(table_tyag);
-            tr1.FontWeight = FontWeights.Normal;
-            util.AddCell(tr1, TextAlignment.Center, i.ToString(), false);
-            util.AddCell(tr1, TextAlignment.Left, Name, true);
-            util.AddCell(tr1, TextAlignment.Center, Value, false);
+            TableRow row = util.AddTableRow(table_tyag);
+            row.FontWeight = FontWeights.Normal;
+            util.AddCell(row, TextAlignment.Center, i.ToString(), false);
+            util.AddCell(row, TextAlignment.Left, Name, true);
+            util.AddCell(row, TextAlignment.Center, Value, false);
             // When neither bound was loaded, both are null and the cell reads " - ". When one is
             // missing, only that side is blank.
-            util.AddCell(tr1, TextAlignment.Center, NormValueMin + " - " + NormValueMax, false);
-            util.AddCell(tr1, TextAlignment.Center, WorkingConditions, false);
-            util.AddButtonCell(tr1, param_Click, HorizontalAlignment.Left, "СИ/Персонал");
-            util.AddButtonCell(tr1, ND_Click, HorizontalAlignment.Left, "НД");
+            util.AddCell(row, TextAlignment.Center, NormValueMin + " - " + NormValueMax, false);
+            util.AddCell(row, TextAlignment.Center, WorkingConditions, false);
+            util.AddButtonCell(row, param_Click, HorizontalAlignment.Left, "СИ/Персонал");
+            util.AddButtonCell(row, ND_Click, HorizontalAlignment.Left, "НД");
         }
 
         /// <summary>
@@ -142,10 +142,10 @@ namespace evrario.classes
             Button btn = (Button)sender;
             if (btn != null)
             {
-                si_pers_frm siprs_frm = new si_pers_frm();
-                siprs_frm.si_grid.ItemsSource = MeasuringTools;
-                siprs_frm.pers_grid.ItemsSource = Workers;
-                siprs_frm.ShowDialog();
+                si_pers_frm frm = new si_pers_frm();
+                frm.si_grid.ItemsSource = MeasuringTools;
+                frm.pers_grid.ItemsSource = Workers;
+                frm.ShowDialog();
             }
         }
         /// <summary>
@@ -157,9 +157,9 @@ namespace evrario.classes
             Button btn = (Button)sender;
             if (btn != null)
             {
-                nd_frm f1 = new nd_frm();
-                f1.nd_grid.ItemsSource = NormativeActs;
-                f1.ShowDialog();
+                nd_frm frm = new nd_frm();
+                frm.nd_grid.ItemsSource = NormativeActs;
+                frm.ShowDialog();
             }
         }
     }

@@ -127,9 +127,9 @@ namespace evrario.classes
             return res;
         }
 
-        public void WriteXAML(Table table_tyag, int i)
+        public void WriteXAML(Table param_table, int i)
         {
-            TableRow current = util.AddTableRow(table_tyag);
+            TableRow current = util.AddTableRow(param_table);
             current.FontWeight = FontWeights.Normal;
             util.AddCell(current, TextAlignment.Center, i.ToString());
             util.AddCell(current, TextAlignment.Left, Name, true);

@@ -110,20 +110,20 @@ namespace evrario.classes
             }                
             return Id;
         }
-        public void WriteXAML(Table table_tyag, int i)
+        public void WriteXAML(Table param_table, int i)
         {
-            TableRow tyag_row = util.AddTableRow(table_tyag);
-            tyag_row.FontWeight = FontWeights.Normal;
-            util.AddCell(tyag_row, TextAlignment.Center, i.ToString(), false);//номер
-            util.AddCell(tyag_row, TextAlignment.Left, Name, true);//название
-            util.AddCell(tyag_row, TextAlignment.Left, MeasuringPlace, true);//место измерения
-            util.AddCell(tyag_row, TextAlignment.Left, FactorSource, true);//источник фактора
-            util.AddCell(tyag_row, TextAlignment.Center, Value, false);//значение
-            util.AddCell(tyag_row, TextAlignment.Center, NormValue, false);//норма
-            util.AddCell(tyag_row, TextAlignment.Center, WorkingConditions, false);//класс
+            TableRow param_row = util.AddTableRow(param_table);
+            param_row.FontWeight = FontWeights.Normal;
+            util.AddCell(param_row, TextAlignment.Center, i.ToString(), false);//номер
+            util.AddCell(param_row, TextAlignment.Left, Name, true);//название
+            util.AddCell(param_row, TextAlignment.Left, MeasuringPlace, true);//место измерения
+            util.AddCell(param_row, TextAlignment.Left, FactorSource, true);//источник фактора
+            util.AddCell(param_row, TextAlignment.Center, Value, false);//значение
+            util.AddCell(param_row, TextAlignment.Center, NormValue, false);//норма
+            util.AddCell(param_row, TextAlignment.Center, WorkingConditions, false);//класс
             // Both buttons use tag 0, because the handlers show only this parameter's lists.
-            util.AddButtonCell(tyag_row, param_Click, 0, "СИ/Персонал");
-            util.AddButtonCell(tyag_row, ND_Click, 0, "НД");
+            util.AddButtonCell(param_row, param_Click, 0, "СИ/Персонал");
+            util.AddButtonCell(param_row, ND_Click, 0, "НД");
         }
         public void param_Click(object sender, RoutedEventArgs e)
         {
