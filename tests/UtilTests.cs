@@ -19,7 +19,7 @@ namespace evrario.Tests
         }
 
         [Fact]
-        public void get_sign_prefixes_the_sign_attribute_or_nothing()
+        public void get_sign_returns_the_sign_attribute_or_nothing()
         {
             Assert.Equal("<", util.get_sign(XElement.Parse("<ConcentrationMax Sign=\"&lt;\">0.5</ConcentrationMax>")));
             Assert.Equal("", util.get_sign(XElement.Parse("<ConcentrationMax>0.5</ConcentrationMax>")));
