@@ -304,9 +304,9 @@ namespace evrario.classes
         /// </summary>
         private XMeasuringPlaceF4 GetMeasuringPlaceById(int Id)
         {
-            XMeasuringPlaceF4 m_place_nat1 = null;
-            AllMeasuringPlaces.TryGetValue(Id, out m_place_nat1);
-            return m_place_nat1;
+            XMeasuringPlaceF4 m_place = null;
+            AllMeasuringPlaces.TryGetValue(Id, out m_place);
+            return m_place;
         }
 
         /// <summary>
@@ -622,9 +622,9 @@ namespace evrario.classes
             System.Windows.Controls.Button btn = (System.Windows.Controls.Button)sender;
             if (btn != null)
             {
-                nd_frm f1 = new nd_frm();
-                f1.nd_grid.ItemsSource = NormativeActs;
-                f1.ShowDialog();
+                nd_frm frm = new nd_frm();
+                frm.nd_grid.ItemsSource = NormativeActs;
+                frm.ShowDialog();
             }
         }
     }
@@ -675,7 +675,7 @@ namespace evrario.classes
         public void load(XElement elt_com)
         {            
             string what;
-            XWorkOperation w_operat1;
+            XWorkOperation operation;
             foreach (XElement elt in elt_com.Elements())
             {
                 what = elt.Name.ToString();
@@ -686,9 +686,9 @@ namespace evrario.classes
                     case "Uncertainty": Uncertainty = elt.Value;
                         break;
                     case "WorkOperation":
-                        w_operat1 = new XWorkOperation();
-                        w_operat1.load(elt);                        
-                        WorkOperations.Add(w_operat1);
+                        operation = new XWorkOperation();
+                        operation.load(elt);                        
+                        WorkOperations.Add(operation);
                         break;
                 }
             }

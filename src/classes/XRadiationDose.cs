@@ -109,18 +109,18 @@ namespace evrario.classes
         /// </summary>
         public void fill_table(Table table)
         {
-            TableRow dose_row1 = util.AddTableRow(table);
-            dose_row1.FontWeight = FontWeights.Bold;
-            util.AddCell(dose_row1, TextAlignment.Center, (++row_number).ToString(), false);
-            util.AddCell(dose_row1, TextAlignment.Center, this.Caption, false);
-            util.AddCell(dose_row1, TextAlignment.Center, "-", false);
-            util.AddCell(dose_row1, TextAlignment.Center, "", false);
-            util.AddCell(dose_row1, TextAlignment.Center, this.Value, false);
-            util.AddCell(dose_row1, TextAlignment.Center, this.NormValue, false);
-            util.AddCell(dose_row1, TextAlignment.Center, "", false);
-            util.AddCell(dose_row1, TextAlignment.Center, this.WorkingConditions, false);
+            TableRow dose_row = util.AddTableRow(table);
+            dose_row.FontWeight = FontWeights.Bold;
+            util.AddCell(dose_row, TextAlignment.Center, (++row_number).ToString(), false);
+            util.AddCell(dose_row, TextAlignment.Center, this.Caption, false);
+            util.AddCell(dose_row, TextAlignment.Center, "-", false);
+            util.AddCell(dose_row, TextAlignment.Center, "", false);
+            util.AddCell(dose_row, TextAlignment.Center, this.Value, false);
+            util.AddCell(dose_row, TextAlignment.Center, this.NormValue, false);
+            util.AddCell(dose_row, TextAlignment.Center, "", false);
+            util.AddCell(dose_row, TextAlignment.Center, this.WorkingConditions, false);
             // The tag is 0 because ND_Click does not read it and shows this dose's regulations.
-            util.AddButtonCell(dose_row1, ND_Click, 0, "НД");
+            util.AddButtonCell(dose_row, ND_Click, 0, "НД");
 
             foreach (XMeasuringPlaceEmp mpi in this.MeasuringPlaces)
             {
