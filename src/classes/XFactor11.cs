@@ -109,18 +109,18 @@ namespace evrario.classes
         public void ND_Click(object sender, RoutedEventArgs e)
         {
             XMicroParam param = (XMicroParam)((Button)sender).Tag;
-            nd_frm znd_frm = new nd_frm();
-            znd_frm.nd_grid.ItemsSource = param.NormativeActs;
-            znd_frm.ShowDialog();
+            nd_frm frm = new nd_frm();
+            frm.nd_grid.ItemsSource = param.NormativeActs;
+            frm.ShowDialog();
         }
 
         public void Zone_Click(object sender, RoutedEventArgs e)
         {
             XMicroParam param = (XMicroParam)((Button)sender).Tag;
-            si_pers_frm zsi_pers_frm = new si_pers_frm();
-            zsi_pers_frm.si_grid.ItemsSource = param.MeasuringTools;
-            zsi_pers_frm.pers_grid.ItemsSource = param.Workers;
-            zsi_pers_frm.ShowDialog();
+            si_pers_frm frm = new si_pers_frm();
+            frm.si_grid.ItemsSource = param.MeasuringTools;
+            frm.pers_grid.ItemsSource = param.Workers;
+            frm.ShowDialog();
         }
     }
 

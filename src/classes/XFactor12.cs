@@ -349,9 +349,9 @@ namespace evrario.classes
         }
         private void ShowND(List<string> NormativeActs)
         {
-            nd_frm znd_frm = new nd_frm();
-            znd_frm.nd_grid.ItemsSource = NormativeActs;
-            znd_frm.ShowDialog();
+            nd_frm frm = new nd_frm();
+            frm.nd_grid.ItemsSource = NormativeActs;
+            frm.ShowDialog();
         }
 
         /// <summary>
